@@ -1,0 +1,272 @@
+using UnityEngine;
+
+public class ModificationDisplay : MonoBehaviour, IListItem
+{
+	public UILabel name;
+
+	public UILabel cashCost;
+
+	public UILabel goldCost;
+
+	public UITexture texture;
+
+	public UISlider power;
+
+	public UISlider newPower;
+
+	public UILabel powerAddition;
+
+	public UISlider grip;
+
+	public UISlider newGrip;
+
+	public UILabel gripAddition;
+
+	public UISlider weight;
+
+	public UISlider newWeight;
+
+	public UILabel weightRemoval;
+
+	public UISlider strength;
+
+	public UISlider newStrength;
+
+	public UILabel strengthAddition;
+
+	public GameObject installedLabel;
+
+	public GameObject buyNowButton;
+
+	public GameObject installNowButton;
+
+	public GameObject goldCoins;
+
+	public GameObject orLabel;
+
+	public GameObject addGold;
+
+	public GameObject membersOnly;
+
+	public GameObject goldOnly;
+
+	public UILabel stageUpgrade;
+
+	public UILabel stageUpgradeLevel;
+
+	public Modification modification;
+
+	public void Start()
+	{
+	}
+
+	/// <summary>
+	/// List items hand over plain objects; anything other than a Modification is ignored.
+	/// </summary>
+	public void SetData(object dataObject)
+	{
+		if (dataObject is Modification)
+		{
+			this.SetModification((Modification)dataObject);
+		}
+	}
+
+	public void IsActive()
+	{
+	}
+
+	public void SetModification(Modification modification)
+	{
+		bool flag = false;
+		bool flag2 = GameState.CurrentVehicle.HasModification(modification.id);
+		bool flag3 = flag2 && GameState.CurrentVehicle.HasModificationInstalled(modification.id);
+		this.name.text = modification.name;
+		// The member discount applies before the gold conversion, and OnBuyNow charges the same
+		// discounted amount.
+		int cashCost = Utility.MemberDiscount(modification.cost);
+		this.cashCost.text = cashCost.ToString("$0,0");
+		this.goldCost.text = Utility.CashCostToGoldCost(cashCost).ToString();
+		this.membersOnly.SetActive(false);
+		this.goldOnly.SetActive(false);
+		Modification modification2 = null;
+		for (int i = 0; i < GameState.CurrentVehicle.modifications.Length; i++)
+		{
+			// Only entries with status 1 in the same non-NONE group count; if several match, the
+			// last one in the array wins.
+			if (GameState.CurrentVehicle.modificationStatus[i] == 1 && Modification.Modifications[GameState.CurrentVehicle.modifications[i]].group == modification.group && modification.group != ModificationGroup.NONE)
+			{
+				modification2 = Modification.Modifications[GameState.CurrentVehicle.modifications[i]];
+			}
+		}
+		// When the group already holds a matching item with a higher id than this one, the card
+		// shows no gain, as it does for an item already installed.
+		if (modification2 != null && modification2.id > modification.id)
+		{
+			flag = true;
+		}
+		this.texture.mainTexture = (Resources.Load(modification.icon) as Texture);
+		float num = GameState.CurrentVehicle.TotalPower;
+		float num2 = GameState.CurrentVehicle.TotalGrip;
+		float num3 = GameState.CurrentVehicle.TotalWeight;
+		float num4 = GameState.CurrentVehicle.TotalStrength;
+		// Bars map stats onto 0..1: power 400 gives 0.1 and 3010 gives 1.0; grip 2 gives 0.1;
+		// weight 880 gives 0 and 1200 gives 1; strength 50 gives 0.1.
+		this.power.value = 0.1f + (num - 400f) / 2900f;
+		this.grip.value = 0.1f + (num2 - 2f) / 38f;
+		this.weight.value = (num3 - 880f) / 320f;
+		this.strength.value = 0.1f + (num4 - 50f) / 46f;
+		if (flag3 || flag)
+		{
+			this.newPower.value = 0f;
+			this.newGrip.value = 0f;
+			this.newWeight.value = this.weight.value;
+			this.newStrength.value = 0f;
+			this.powerAddition.text = "+0%";
+			this.gripAddition.text = "+0%";
+			this.weightRemoval.text = "-0%";
+			this.strengthAddition.text = "+0%";
+			this.stageUpgrade.gameObject.SetActive(false);
+			this.stageUpgradeLevel.gameObject.SetActive(false);
+		}
+		else
+		{
+			if (modification2 != null)
+			{
+				Debug.Log("Current grip: " + num2);
+				// Buying or installing clears this group first, so the preview starts from totals
+				// that leave out the item it would replace.
+				num = GameState.CurrentVehicle.TotalPowerExcluded(modification2.id);
+				num2 = GameState.CurrentVehicle.TotalGripExcluded(modification2.id);
+				num3 = GameState.CurrentVehicle.TotalWeightExcluded(modification2.id);
+				num4 = GameState.CurrentVehicle.TotalStrengthExcluded(modification2.id);
+				Debug.Log("Current grip: " + num2);
+			}
+			float num5 = num + num * (modification.power / 100f);
+			// The stage badge shows only when the projected power reaches a higher stage than the
+			// car has now.
+			if (GameState.CurrentVehicle.Stage < Vehicle.GetStage(num5))
+			{
+				Debug.Log("Old stage: " + GameState.CurrentVehicle.Stage.ToString() + " New: " + Vehicle.GetStage(num5).ToString());
+				this.stageUpgrade.gameObject.SetActive(true);
+				this.stageUpgradeLevel.gameObject.SetActive(true);
+				this.stageUpgradeLevel.text = Vehicle.GetStage(num5).ToString();
+			}
+			else
+			{
+				this.stageUpgrade.gameObject.SetActive(false);
+				this.stageUpgradeLevel.gameObject.SetActive(false);
+			}
+			this.newPower.value = 0.1f + (num + num * (modification.power / 100f) - 400f) / 2900f;
+			this.newGrip.value = 0.1f + (num2 + num2 * (modification.grip / 100f) - 2f) / 38f;
+			// Weight is the one stat the upgrade lowers, so its percentage is subtracted, e.g.
+			// 1000 at 10% becomes 900.
+			this.newWeight.value = (num3 - num3 * (modification.weight / 100f) - 880f) / 320f;
+			this.newStrength.value = 0.1f + (num4 + num4 * (modification.strength / 100f) - 50f) / 46f;
+			this.powerAddition.text = "+" + Mathf.RoundToInt(modification.power).ToString() + "%";
+			this.gripAddition.text = "+" + Mathf.RoundToInt(modification.grip).ToString() + "%";
+			this.weightRemoval.text = "-" + Mathf.RoundToInt(modification.weight).ToString() + "%";
+			this.strengthAddition.text = "+" + Mathf.RoundToInt(modification.strength).ToString() + "%";
+		}
+		// Owned items hide every price element and offer Install, or show the installed label.
+		if (GameState.CurrentVehicle != null && flag2)
+		{
+			this.cashCost.gameObject.SetActive(false);
+			this.goldCost.gameObject.SetActive(false);
+			this.goldCoins.SetActive(false);
+			this.orLabel.SetActive(false);
+			this.addGold.SetActive(false);
+			this.membersOnly.SetActive(false);
+			this.goldOnly.SetActive(false);
+			if (flag3)
+			{
+				this.buyNowButton.SetActive(false);
+				this.installNowButton.SetActive(false);
+				this.installedLabel.SetActive(true);
+			}
+			else
+			{
+				this.buyNowButton.SetActive(false);
+				this.installNowButton.SetActive(true);
+				this.installedLabel.SetActive(false);
+			}
+		}
+		else
+		{
+			this.cashCost.gameObject.SetActive(true);
+			this.goldCost.gameObject.SetActive(true);
+			this.goldCoins.SetActive(true);
+			this.orLabel.SetActive(true);
+			this.addGold.SetActive(true);
+			this.buyNowButton.SetActive(true);
+			this.installNowButton.SetActive(false);
+			this.installedLabel.SetActive(false);
+			// Appearance items have no cash price; they are sold for gold, and the purchase call
+			// is told so.
+			if (modification.type == ModificationType.APPEARANCE)
+			{
+				this.cashCost.text = string.Empty;
+				this.membersOnly.SetActive(false);
+				this.orLabel.SetActive(false);
+				this.goldOnly.GetComponent<UILabel>().text = "This is a premium item - you must use gold to purchase!";
+				this.goldOnly.SetActive(true);
+			}
+		}
+		this.modification = modification;
+	}
+
+	private void Update()
+	{
+	}
+
+	public void OnBuyNow()
+	{
+		PurchaseStatus purchaseStatus = Purchase.Item(Utility.MemberDiscount(this.modification.cost), this.modification.type == ModificationType.APPEARANCE);
+		if (purchaseStatus == PurchaseStatus.SUCCESSFUL)
+		{
+			if (this.modification.group != ModificationGroup.NONE)
+			{
+				// The group is cleared before the new item is added.
+				GameState.CurrentVehicle.UninstallGroup(this.modification.group);
+			}
+			if (GameState.CurrentVehicle != null)
+			{
+				GameState.CurrentVehicle.AddModification(this.modification.id, true);
+			}
+			// Redraw this card and the list so the new ownership state shows.
+			this.SetModification(this.modification);
+			UpgradeListHandler.Instance.ApplyFilter(this.modification.type, true);
+		}
+		else if (purchaseStatus == PurchaseStatus.INSUFFICIENT_FUNDS)
+		{
+			UIController.Instance.BuyGold(true, this.modification.type == ModificationType.APPEARANCE, 0);
+		}
+	}
+
+	public void OnBuyGold()
+	{
+		UIController.Instance.BuyGold();
+	}
+
+	public void OnInstallNow()
+	{
+		if (this.modification.group != ModificationGroup.NONE)
+		{
+			GameState.CurrentVehicle.UninstallGroup(this.modification.group);
+		}
+		if (GameState.CurrentVehicle != null)
+		{
+			GameState.CurrentVehicle.InstallModification(this.modification.id);
+		}
+		UpgradeListHandler.Instance.ApplyFilter(this.modification.type, true);
+		this.SetModification(this.modification);
+	}
+
+	public void OnUninstallNow()
+	{
+		if (GameState.CurrentVehicle != null)
+		{
+			GameState.CurrentVehicle.RemoveModification(this.modification.id);
+		}
+		this.SetModification(this.modification);
+	}
+}

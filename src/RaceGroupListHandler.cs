@@ -1,0 +1,27 @@
+using UnityEngine;
+using System.Collections;
+
+public class RaceGroupListHandler : MonoBehaviour
+{
+	public ItemList list;
+	public GameObject panelPrefab;
+	
+	public static RaceGroupListHandler Instance;
+	
+	// Cache
+	private Hashtable cache = new Hashtable();
+	
+	void Start()
+	{
+		if (Instance == null)
+			Instance = this;
+		
+		Populate();
+	}
+	
+	public void Populate ()
+	{
+		// The cast works because C# array covariance lets RaceGroup[] be used as object[].
+		list.Instantiate(panelPrefab, (object[])RaceGroup.Groups);
+	}
+}
