@@ -131,7 +131,7 @@ public class DisplayResults : MonoBehaviour {
 	}
 	
 	public void RetryRace() {
-		if (GameState.currentRace.type == RaceType.CAREER || GameState.currentRace.type == RaceType.CHAMPIONSHIP || GameState.currentRace.type == RaceType.HIREDGUN || GameState.currentRace.type == RaceType.SPONSORSHIP)
+		if (GameState.currentRace.type == RaceType.SINGLE || GameState.currentRace.type == RaceType.CHAMPIONSHIP || GameState.currentRace.type == RaceType.HIREDGUN || GameState.currentRace.type == RaceType.SPONSORSHIP)
 			UIController.Instance.StartRace(Random.Range(0, 2), true);
 		if (GameState.currentRace.type == RaceType.TESTNTUNE)
 			StartTuning();
@@ -358,7 +358,7 @@ public class DisplayResults : MonoBehaviour {
 			tiresState.text = "--";
 		}
 		//set next button....
-		if (GameState.currentRace.type == RaceType.CAREER || GameState.currentRace.type == RaceType.CHAMPIONSHIP || GameState.currentRace.type == RaceType.HIREDGUN || GameState.currentRace.type == RaceType.SPONSORSHIP) {
+		if (GameState.currentRace.type == RaceType.SINGLE || GameState.currentRace.type == RaceType.CHAMPIONSHIP || GameState.currentRace.type == RaceType.HIREDGUN || GameState.currentRace.type == RaceType.SPONSORSHIP) {
 			if (GameState.currentRace.isTutorial == false) {
 				if (timeslips[RaceTiming.Instance.playerLaneIndex].won) {
 					if (GameState.CareerProgress <= GameState.currentRace.id)

@@ -3,6 +3,7 @@ using UnityEngine;
 public class EnterPINScreen : MonoBehaviour {
 	public UILabel current;
 	public bool isRemote = false;
+	public string remoteAddress = "http://remote.example/NoLimit/Remote/RemoteV2.aspx";
 	public static EnterPINScreen Instance;
 	
 	private string url = string.Empty;
@@ -75,7 +76,7 @@ public class EnterPINScreen : MonoBehaviour {
 		bool foundRace = false;
 		if (isRemote == true) {
 			Debug.Log("Is Remote!");
-			url = "http://remote.example/NoLimit/Remote/RemoteV2.aspx?password=" + current.text;
+			url = remoteAddress + "?password=" + current.text;
 			StartCoroutine(MakeWebRequest());
 		} else {
 			foreach (MultiplayerRace race in MultiplayerManager.Instance.GetRaces()) {

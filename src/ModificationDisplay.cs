@@ -221,7 +221,7 @@ public class ModificationDisplay : MonoBehaviour, IListItem
 	public void OnBuyNow()
 	{
 		PurchaseStatus purchaseStatus = Purchase.Item(Utility.MemberDiscount(this.modification.cost), this.modification.type == ModificationType.APPEARANCE);
-		if (purchaseStatus == PurchaseStatus.SUCCESSFUL)
+		if (purchaseStatus == PurchaseStatus.COMPLETE)
 		{
 			if (this.modification.group != ModificationGroup.NONE)
 			{

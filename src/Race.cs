@@ -113,7 +113,7 @@ public class Race {
 				break;
 			case(57):
 				sponsorBonus = 100;
-				sponsorName = "RaceIQ";
+				sponsorName = "RaceIQ.com";
 				break;
 			case(58):
 				sponsorBonus = 200;

@@ -19,7 +19,7 @@ public class RaceGroupDisplay : MonoBehaviour, IListItem
 	// Set Data
 	public void SetData (object dataObject)
 	{
-		
+		groupName = ((RaceGroup)dataObject).name;
 	}
 	
 	// When activated

@@ -82,7 +82,7 @@ public class TuneScreen : ScreenController {
 		
 		PurchaseStatus status = Purchase.Item(modification.cost);
 		// Any status other than success or insufficient funds changes nothing.
-		if(status == PurchaseStatus.SUCCESS) {
+		if(status == PurchaseStatus.COMPLETE) {
 			if(GameState.CurrentVehicle!=null) {
 				GameState.CurrentVehicle.AddModification(modification.id, true);
 			}
@@ -151,7 +151,7 @@ public class TuneScreen : ScreenController {
 		
 		// charge the member
 		PurchaseStatus status = Purchase.Item(Utility.MemberDiscount(5000), PaymentType.GOLD);
-		if(status == PurchaseStatus.SUCCESS) {
+		if(status == PurchaseStatus.COMPLETE) {
 			Debug.Log("Getting tune for power level: " + GameState.CurrentVehicle.TotalPower);
 			// The tune is picked by total power, saved, then loaded back into the sliders so the
 			// screen matches what was stored.

@@ -810,7 +810,7 @@ public class UIController : MonoBehaviour
         PurchaseStatus purchase = Purchase.Item(GameState.RepairCosts);
         switch (purchase)
         {
-            case PurchaseStatus.SUCCESS:
+            case PurchaseStatus.COMPLETE:
                 GameState.EngineState = 20;
                 GameState.TireState = 20;
                 SetVehicleInfo();
@@ -1119,7 +1119,7 @@ public class UIController : MonoBehaviour
             PurchaseStatus purchase = Purchase.Item(Utility.MemberDiscount(vehicle.cost), PaymentType.GOLD);
             switch (purchase)
             {
-                case PurchaseStatus.SUCCESS:
+                case PurchaseStatus.COMPLETE:
                     vehicle.isOwned = true;
                     vehicle.Save();
                     GameState.CurrentVehicle = vehicle;
@@ -1135,7 +1135,7 @@ public class UIController : MonoBehaviour
             PurchaseStatus purchase = Purchase.Item(Utility.MemberDiscount(vehicle.cost));
             switch (purchase)
             {
-                case PurchaseStatus.SUCCESS:
+                case PurchaseStatus.COMPLETE:
                     vehicle.isOwned = true;
                     vehicle.Save();
                     GameState.CurrentVehicle = vehicle;

@@ -1,0 +1,173 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+namespace Example
+{
+	/// <summary>
+	/// The start: builds the scene, runs the host loop and plays the part of the screen and the
+	/// player's finger through lines read from standard input.
+	/// </summary>
+	public static class Program
+	{
+		public static int Main(string[] args)
+		{
+			int prefs = Array.IndexOf(args, "--prefs");
+			if (prefs >= 0 && prefs + 1 < args.Length)
+				PlayerPrefs.path = args[prefs + 1];
+			Start();
+			string line;
+			while (!Host.quitRequested && (line = Console.ReadLine()) != null)
+				Run(line, Console.Out);
+			return 0;
+		}
+
+		public static void Start()
+		{
+			foreach (GameObject root in Scene.Build(RemoteCodeServer.Start()))
+				root.SetActive(true);
+			Host.Start();
+		}
+
+		/// <summary>
+		/// One line of input: tap, press, release, type, wait or screen; see the README.
+		/// </summary>
+		public static void Run(string line, TextWriter output)
+		{
+			line = line.Trim();
+			if (line.Length == 0 || line.StartsWith("#"))
+				return;
+			output.WriteLine("> " + line);
+			string[] words = line.Split(' ', 2);
+			string rest = words.Length > 1 ? words[1].Trim() : string.Empty;
+			try
+			{
+				switch (words[0])
+				{
+					case "tap":
+						Tap(rest);
+						Host.Frame();
+						break;
+					case "press":
+						Input.Press(Control(rest).transform.position);
+						Host.Frame();
+						break;
+					case "release":
+						Input.Release();
+						Host.Frame();
+						break;
+					case "type":
+						Type(rest);
+						Host.Frame();
+						break;
+					case "wait":
+						Host.Run(float.Parse(rest, CultureInfo.InvariantCulture));
+						break;
+					case "screen":
+						PrintScreen(output);
+						break;
+					default:
+						output.WriteLine("Unknown command: " + words[0]);
+						break;
+				}
+			}
+			catch (Exception e) when (e is ArgumentException || e is FormatException || e is InvalidOperationException)
+			{
+				output.WriteLine(e.Message);
+			}
+		}
+
+		/// <summary>
+		/// "Type.Method [argument] [@object]": calls a method of a component on an active object,
+		/// as an NGUI button delivers its click.
+		/// </summary>
+		static void Tap(string text)
+		{
+			string objectName = null;
+			int at = text.LastIndexOf(" @");
+			if (at >= 0)
+			{
+				objectName = text.Substring(at + 2).Trim();
+				text = text.Substring(0, at).Trim();
+			}
+			string[] parts = text.Split(' ', 2);
+			string[] target = parts[0].Split('.');
+			string argument = parts.Length > 1 ? parts[1].Trim() : null;
+			if (target.Length != 2)
+				throw new ArgumentException("Tap needs Component.Method: " + text);
+			MonoBehaviour[] found = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>()
+				.Where(c => c.GetType().Name == target[0] && (objectName == null || c.gameObject.name == objectName)).ToArray();
+			if (found.Length == 0)
+				throw new ArgumentException("Nothing to tap: no active " + target[0] + (objectName == null ? string.Empty : " on " + objectName));
+			if (found.Length > 1)
+				throw new ArgumentException("Several " + target[0] + " on screen, pick one with @name: " + string.Join(", ", found.Select(c => c.gameObject.name)));
+			MethodInfo method = found[0].GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
+				.FirstOrDefault(m => m.Name == target[1] && m.GetParameters().Length == (argument == null ? 0 : 1)
+					&& (argument == null || Convertible(m.GetParameters()[0].ParameterType)));
+			if (method == null)
+				throw new ArgumentException(target[0] + " has no button " + target[1] + (argument == null ? string.Empty : " taking an argument"));
+			object[] values = argument == null ? new object[0] : new object[] { Convert(argument, method.GetParameters()[0].ParameterType) };
+			method.Invoke(found[0], values);
+		}
+
+		static bool Convertible(System.Type type)
+		{
+			return type == typeof(string) || type == typeof(int) || type == typeof(float) || type == typeof(bool) || type.IsEnum;
+		}
+
+		static object Convert(string value, System.Type type)
+		{
+			if (type.IsEnum)
+				return Enum.Parse(type, value, true);
+			if (type == typeof(string))
+				return value;
+			return System.Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
+		}
+
+		static GameObject Control(string name)
+		{
+			Collider control = UnityEngine.Object.FindObjectsOfType<Collider>().FirstOrDefault(c => c.gameObject.name == name);
+			if (control == null)
+				throw new ArgumentException("No touch control on screen named " + name);
+			return control.gameObject;
+		}
+
+		/// <summary>
+		/// "label text": types into an input field's label and submits it.
+		/// </summary>
+		static void Type(string text)
+		{
+			string[] parts = text.Split(' ', 2);
+			UILabel label = UnityEngine.Object.FindObjectsOfType<UILabel>().FirstOrDefault(l => l.gameObject.name == parts[0]);
+			if (label == null || !Scene.inputs.ContainsKey(label))
+				throw new ArgumentException("No input field on screen named " + parts[0]);
+			label.text = parts.Length > 1 ? parts[1] : string.Empty;
+			Scene.inputs[label]();
+		}
+
+		/// <summary>
+		/// In place of a renderer: the active screens, then the text of every active label, list
+		/// items marked with their names.
+		/// </summary>
+		public static void PrintScreen(TextWriter output)
+		{
+			output.WriteLine("Screens: " + string.Join(", ", Scene.ui.screens.Where(s => s.activeSelf).Select(s => s.name)));
+			foreach (UILabel label in UnityEngine.Object.FindObjectsOfType<UILabel>())
+			{
+				if (string.IsNullOrEmpty(label.text))
+					continue;
+				string item = string.Empty;
+				for (Transform t = label.transform; t.parent != null; t = t.parent)
+				{
+					if (t.parent.GetComponent<ItemList>() != null)
+						item = "[" + t.name + "] ";
+				}
+				output.WriteLine("  " + item + label.gameObject.name + ": " + label.text.Replace("\r\n", " / ").Replace("\n", " / "));
+			}
+		}
+	}
+}

@@ -1,0 +1,88 @@
+// Stand-in for the Unity engine: coroutine yield instructions and WWW (a real HTTP GET).
+using System;
+using System.Collections;
+using System.Net.Http;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+	public class YieldInstruction
+	{
+	}
+
+	public sealed class WaitForSeconds : YieldInstruction
+	{
+		internal readonly float seconds;
+
+		public WaitForSeconds(float seconds)
+		{
+			this.seconds = seconds;
+		}
+	}
+
+	public sealed class Coroutine : YieldInstruction
+	{
+		internal readonly MonoBehaviour owner;
+		internal readonly IEnumerator routine;
+		internal bool done;
+		internal object waitingOn;
+		internal float resumeAt;
+		internal int steppedFrame;
+
+		internal Coroutine(MonoBehaviour owner, IEnumerator routine)
+		{
+			this.owner = owner;
+			this.routine = routine;
+		}
+	}
+
+	// Starts the request at once on a background task; a coroutine that yields it waits for isDone.
+	public class WWW
+	{
+		static readonly HttpClient client = new HttpClient();
+		volatile bool doneField;
+		string textField = "";
+		string errorField;
+
+		public WWW(string url)
+		{
+			this.url = url;
+			Task.Run(() => Fetch(url));
+		}
+
+		public string url { get; private set; }
+
+		public bool isDone
+		{
+			get { return doneField; }
+		}
+
+		public string text
+		{
+			get { return doneField ? textField : ""; }
+		}
+
+		public string error
+		{
+			get { return doneField ? errorField : null; }
+		}
+
+		async Task Fetch(string address)
+		{
+			try
+			{
+				using (HttpResponseMessage response = await client.GetAsync(address))
+				{
+					textField = await response.Content.ReadAsStringAsync();
+					if (!response.IsSuccessStatusCode)
+						errorField = (int)response.StatusCode + " " + response.ReasonPhrase;
+				}
+			}
+			catch (Exception e)
+			{
+				errorField = e.Message;
+			}
+			doneField = true;
+		}
+	}
+}
