@@ -19,6 +19,9 @@ namespace Example
 			int prefs = Array.IndexOf(args, "--prefs");
 			if (prefs >= 0 && prefs + 1 < args.Length)
 				PlayerPrefs.path = args[prefs + 1];
+			int seed = Array.IndexOf(args, "--seed");
+			if (seed >= 0 && seed + 1 < args.Length)
+				UnityEngine.Random.InitState(int.Parse(args[seed + 1]));
 			Start();
 			string line;
 			while (!Host.quitRequested && (line = Console.ReadLine()) != null)
@@ -34,7 +37,7 @@ namespace Example
 		}
 
 		/// <summary>
-		/// One line of input: tap, press, release, type, wait or screen; see the README.
+		/// One line of input: tap, press, release, type, slide, wait or screen; see the README.
 		/// </summary>
 		public static void Run(string line, TextWriter output)
 		{
@@ -64,6 +67,10 @@ namespace Example
 						Type(rest);
 						Host.Frame();
 						break;
+					case "slide":
+						Slide(rest);
+						Host.Frame();
+						break;
 					case "wait":
 						Host.Run(float.Parse(rest, CultureInfo.InvariantCulture));
 						break;
@@ -74,6 +81,10 @@ namespace Example
 						output.WriteLine("Unknown command: " + words[0]);
 						break;
 				}
+			}
+			catch (TargetInvocationException e)
+			{
+				Debug.LogException(e.InnerException);
 			}
 			catch (Exception e) when (e is ArgumentException || e is FormatException || e is InvalidOperationException)
 			{
@@ -150,24 +161,61 @@ namespace Example
 		}
 
 		/// <summary>
-		/// In place of a renderer: the active screens, then the text of every active label, list
-		/// items marked with their names.
+		/// "slider value": drags a slider to a value from 0 to 1.
+		/// </summary>
+		static void Slide(string text)
+		{
+			string[] parts = text.Split(' ');
+			UISlider slider = UnityEngine.Object.FindObjectsOfType<UISlider>().FirstOrDefault(s => s.gameObject.name == parts[0]);
+			if (slider == null || parts.Length != 2)
+				throw new ArgumentException("Slide needs a slider on screen and a value: " + text);
+			slider.value = float.Parse(parts[1], CultureInfo.InvariantCulture);
+		}
+
+		/// <summary>
+		/// In place of a renderer: the active screens, the text of every active label (list items
+		/// marked with their names), then the sliders and the toggle buttons.
 		/// </summary>
 		public static void PrintScreen(TextWriter output)
 		{
 			output.WriteLine("Screens: " + string.Join(", ", Scene.ui.screens.Where(s => s.activeSelf).Select(s => s.name)));
-			foreach (UILabel label in UnityEngine.Object.FindObjectsOfType<UILabel>())
+			List<string> lines = new List<string>();
+			Dictionary<string, int> items = new Dictionary<string, int>();
+			foreach (Component widget in UnityEngine.Object.FindObjectsOfType<Component>())
 			{
-				if (string.IsNullOrEmpty(label.text))
+				string text = Describe(widget);
+				if (text == null)
 					continue;
-				string item = string.Empty;
-				for (Transform t = label.transform; t.parent != null; t = t.parent)
+				string item = null;
+				for (Transform t = widget.transform; t != null; t = t.parent)
 				{
-					if (t.parent.GetComponent<ItemList>() != null)
-						item = "[" + t.name + "] ";
+					if (t.GetComponent<IListItem>() != null || t.GetComponent<RaceLine>() != null || t.GetComponent<MultiplayerRaceLine>() != null)
+						item = t.name;
 				}
-				output.WriteLine("  " + item + label.gameObject.name + ": " + label.text.Replace("\r\n", " / ").Replace("\n", " / "));
+				if (item == null)
+					lines.Add("  " + text);
+				else if (items.ContainsKey(item))
+					lines[items[item]] += " | " + text;
+				else
+				{
+					items[item] = lines.Count;
+					lines.Add("  [" + item + "] " + text);
+				}
 			}
+			foreach (string line in lines)
+				output.WriteLine(line);
+		}
+
+		static string Describe(Component widget)
+		{
+			string name = widget.gameObject.name + ": ";
+			if (widget is UILabel && !string.IsNullOrEmpty(((UILabel)widget).text))
+				return name + ((UILabel)widget).text.Replace("\r\n", " / ").Replace("\n", " / ");
+			if (widget is UISlider)
+				return name + ((UISlider)widget).value.ToString("0.00", CultureInfo.InvariantCulture);
+			if (widget is UIButton)
+				return name + (((UIButton)widget).defaultColor == Color.white ? "on" : "off");
+			return null;
 		}
 	}
 }

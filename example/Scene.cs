@@ -115,7 +115,7 @@ namespace Example
 			ui.enterDialIn = dialIn;
 			dialIn.AddComponent<SetDialIn>().current = Label("dialIn", dialIn);
 
-			GameObject raceUI = Child("raceUI", uiRoot.transform, false);
+			GameObject raceUI = Child("raceUI", Screen("Play"), false);
 			ui.raceUI = raceUI;
 			ui.gear = Label("gear", raceUI);
 			ui.speed = Label("speed", raceUI);
@@ -137,7 +137,7 @@ namespace Example
 			}
 			ui.brakeButton = raceUI.transform.Find("Brake").gameObject;
 
-			GameObject tutorial = Child("tutorial", uiRoot.transform, false);
+			GameObject tutorial = Child("tutorial", Screen("Play"), false);
 			ui.tutorial = tutorial;
 			tutorial.AddComponent<Tutorial>().message = Label("tutorialMessage", tutorial);
 
@@ -158,6 +158,13 @@ namespace Example
 			Label("credits", Screen("Credits").gameObject).text = "Credits: the drag racing team. Thanks for playing!";
 
 			Fill(ui, "replayManager", "replayManagerReplay");
+			Caption(ui.activateVehicle, "Activate (ActivateVehicle)");
+			Caption(ui.loadingScreen, "Loading...");
+			Caption(ui.buyGoldPopUp, "Out of cash? Buy gold (BuyGold)");
+			Caption(ui.twistedAd, "Try our other game! TwistedLater / TwistedNever / DownloadTwisted");
+			Caption(ui.blownEngine, "Engine blown!");
+			Caption(ui.playerDQ, "DQ");
+			Caption(ui.inviteFriends, "Invite friends");
 
 			return new GameObject[] { uiRoot, trackRoot, network, store };
 		}
@@ -187,6 +194,11 @@ namespace Example
 			foreach (string field in new string[] { "dialIn", "rt", "sixty", "sixSixtyET", "sixSixtyMPH", "quarterET", "quarterMPH", "overUnder" })
 				typeof(DisplayResults).GetField(field).SetValue(results, new UILabel[] { Label(field + " you", raceOver.gameObject), Label(field + " them", raceOver.gameObject) });
 			Fill(results);
+			Caption(results.nextRace, "Next race (NextRace)");
+			Caption(results.retry, "Retry (RetryRace)");
+			Caption(results.tune, "Tune (Tune)");
+			Caption(results.watchVideo, "Watch a video for gold (WatchVideo)");
+			Caption(results.repair, "Repair (Repair)");
 		}
 
 		static void BuildRace(Transform race)
@@ -201,8 +213,11 @@ namespace Example
 			raceScreen.careerRaceGroups = Child("careerRaceGroups", main.transform);
 			RaceGroupListHandler groups = raceScreen.careerRaceGroups.AddComponent<RaceGroupListHandler>();
 			groups.list = raceScreen.careerRaceGroups.AddComponent<ItemList>();
-			raceScreen.careerRaces = Child("careerRaces", main.transform, false);
+			raceScreen.careerRaces = Child("careerRaces", main.transform);
 			CareerRaceListHandler careerList = raceScreen.careerRaces.AddComponent<CareerRaceListHandler>();
+			careerList.list = raceScreen.careerRaces.AddComponent<ItemList>();
+			careerList.linePrefab = Child("CareerRace", race, false);
+			Fill(careerList.linePrefab.AddComponent<CareerRaceLine>());
 			ui.careerRaceList = careerList;
 			groups.panelPrefab = Child("RaceGroup", race, false);
 			RaceGroupDisplay panel = groups.panelPrefab.AddComponent<RaceGroupDisplay>();
@@ -212,6 +227,9 @@ namespace Example
 			Label("completedText", panel.completed).text = "Completed";
 
 			raceScreen.joinArea = quick.transform;
+			raceScreen.raceLine = Child("QuickRaceLine", race, false);
+			Fill(raceScreen.raceLine.AddComponent<RaceLine>());
+			race.gameObject.AddComponent<QuickRaceList>().raceScreen = raceScreen;
 			MultiplayerScreen lobby = multiplayer.AddComponent<MultiplayerScreen>();
 			lobby.main = Child("main", multiplayer.transform);
 			Fill(lobby);
@@ -231,6 +249,11 @@ namespace Example
 			card.goldOnly = Child("goldOnly", handler.cardPrefab.transform);
 			card.goldOnly.AddComponent<UILabel>();
 			Fill(card);
+			Caption(card.buyNowButton, "Buy Now (OnBuyNow)");
+			Caption(card.installNowButton, "Install (OnInstallNow)");
+			Caption(card.installedLabel, "Installed (OnUninstallNow)");
+			Caption(card.orLabel, "or");
+			Caption(card.membersOnly, "Members only");
 		}
 
 		static void BuildTune(Transform tune)
@@ -257,6 +280,9 @@ namespace Example
 			Slider(tuneScreen, "rearTravel", suspension, 0.1f, 0.5f, 0.01f);
 			Slider(tuneScreen, "rearStiffness", suspension, 5f, 30f, 0.1f);
 			Fill(tuneScreen);
+			tuneScreen.transmissionBlock.SetActive(false);
+			tuneScreen.suspensionBlock.SetActive(false);
+			tuneScreen.mechanicBlock.SetActive(false);
 			Label("launchBlockText", tuneScreen.launchBlock).text = "Adjustable Tune needed: BuyLaunch";
 		}
 
@@ -368,6 +394,11 @@ namespace Example
 			return Child(name, parent.transform).AddComponent<UILabel>();
 		}
 
+		static void Caption(GameObject button, string text)
+		{
+			Label("caption", button).text = text;
+		}
+
 		static MeshRenderer Model(string name, Transform parent, int materials)
 		{
 			MeshRenderer renderer = Child(name, parent).AddComponent<MeshRenderer>();
@@ -407,6 +438,8 @@ namespace Example
 			slider.maxRatio = max;
 			slider.step = step;
 			Fill(slider);
+			slider.mySlider.gameObject.name = field;
+			slider.valueLabel.gameObject.name = field + " value";
 			slider.backgroundTexture.width = 200;
 			slider.mySlider.onChange.Add(new EventDelegate(slider.ValueChange));
 			typeof(TuneScreen).GetField(field).SetValue(screen, slider);

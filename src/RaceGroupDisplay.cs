@@ -47,6 +47,8 @@ public class RaceGroupDisplay : MonoBehaviour, IListItem
 		// GetByName returns null for an unknown groupName, and the next line then throws.
 		raceGroup = RaceGroup.GetByName(groupName);
 		Debug.Log(raceGroup.name);
+		name.text = raceGroup.name;
+		description.text = raceGroup.description;
 		
 		// Lock
 		lockedScreen.SetActive (raceGroup.firstRaceID > GameState.CareerProgress);

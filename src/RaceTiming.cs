@@ -44,7 +44,7 @@ public class RaceTiming : MonoBehaviour
 	/// <summary>
 	/// How far a car must roll past where it sat staged before it counts as gone.
 	/// </summary>
-	public float leaveDistance = 0.3f;
+	public float leaveDistance = 0.1f;
 
 	public Timeslip[] timeslips = new Timeslip[] { new Timeslip(), new Timeslip() };
 

@@ -67,6 +67,9 @@ public class Drivetrain : MonoBehaviour
 	const float FreeRevRise = 10000f;
 	const float FreeRevFall = 5000f;
 	const float G = 9.81f;
+	// Brakes give half a g: they stop a car off the throttle, while a car held on the brakes at
+	// full throttle still pulls away if its tyres put down more than that.
+	const float BrakeDecel = 0.5f;
 
 	float limiterCutUntil = -1f;
 
@@ -124,7 +127,7 @@ public class Drivetrain : MonoBehaviour
 
 		if (controller.brakeOverride)
 		{
-			force -= Mathf.Sign(v) * Mathf.Min(mass * G, mass * Mathf.Abs(v) / dt);
+			force -= Mathf.Sign(v) * Mathf.Min(BrakeDecel * mass * G, mass * Mathf.Abs(v) / dt);
 		}
 		float resist = RollingResistance * mass * G + AeroDrag * v * v;
 		float vAfter = v + force / mass * dt;
