@@ -234,6 +234,18 @@ namespace Example
 			lobby.main = Child("main", multiplayer.transform);
 			Fill(lobby);
 			raceScreen.multiplayerScreen = lobby;
+			GameObject lobbyLine = Child("LobbyLine", race, false);
+			Fill(lobbyLine.AddComponent<MultiplayerRaceLine>());
+			GameObject[] lobbies = { lobby.headsupLobby, lobby.grudgeLobby, lobby.bracketLobby, lobby.index1050Lobby, lobby.index890Lobby, lobby.index590Lobby };
+			MultiplayerRaceType[] types = { MultiplayerRaceType.HEADS_UP, MultiplayerRaceType.GRUDGE, MultiplayerRaceType.BRACKET, MultiplayerRaceType.INDEX1050, MultiplayerRaceType.INDEX890, MultiplayerRaceType.INDEX590 };
+			for (int i = 0; i < lobbies.Length; i++)
+			{
+				lobbies[i].SetActive(false);
+				LobbyList list = lobbies[i].AddComponent<LobbyList>();
+				list.multiplayerScreen = lobby;
+				list.type = types[i];
+				list.linePrefab = lobbyLine;
+			}
 
 			foreach (string button in new string[] { "leftLane", "rightLane", "ghostYes", "ghostNo", "fullTree", "proTree", "streetLocation", "stripLocation" })
 				typeof(RaceScreen).GetField(button).SetValue(raceScreen, Child(button, tune.transform).AddComponent<UIButton>());

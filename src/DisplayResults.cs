@@ -109,6 +109,7 @@ public class DisplayResults : MonoBehaviour {
 		if (GameState.EnableAds == false || showdraw) {
 			if (GameState.RaceCount > 34 && GameState.RaceCount % 5 == 0 && DataStore.GetInt("TwistedAd", 0) != 2) { //34 so it can hit on 35
 				Debug.Log("Showing twisted ad");	
+				UIController.Instance.ShowTwistedAd();
 			}
 		}
 	}

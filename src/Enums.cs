@@ -11,12 +11,12 @@ public enum AdProvider { Admob, Amazon, Unity }
 /// <summary>
 /// The lights shown in one lane, as sent to the other player.
 /// </summary>
-public enum TreeStatus { OFF, PRESTAGED, STAGED, AMBER, GREEN, RED }
+public enum TreeStatus { PRESTAGED, STAGED, GREEN, RED }
 
 /// <summary>
 /// How far one lane's run has got, as sent to the other player.
 /// </summary>
-public enum RunStage { WAITING, PRESTAGED, STAGED, LAUNCHED, SIXTY, HALF, COMPLETE }
+public enum RunStage { PRESTAGED, STAGED, LAUNCHED }
 
 public delegate void ResetHandler();
 public delegate void StagedHandler(int laneIndex, bool fullyStaged);

@@ -22,7 +22,19 @@ public class RaceSetup : MonoBehaviour
 		timing.playerLaneIndex = playerLaneIndex;
 		timing.treeType = race.treeType;
 		timing.isBracket = race.isBracket;
-		timing.baseDelay = Random.Range(0.5f, 1.5f);
+
+		// Online, the host draws the tree's delay and sends it; the other player's lane is timed
+		// by their client.
+		MultiplayerRace online = race as MultiplayerRace;
+		if (online == null || MultiplayerManager.Instance.isHost)
+			timing.baseDelay = Random.Range(0.5f, 1.5f);
+		if (online != null)
+		{
+			timing.isBracket = online.multiplayerRaceType != MultiplayerRaceType.HEADS_UP && online.multiplayerRaceType != MultiplayerRaceType.GRUDGE;
+			timing.remoteLane = playerLaneIndex == 0 ? 1 : 0;
+			if (MultiplayerManager.Instance.isHost)
+				MultiplayerManager.Instance.SetBaseDelay(timing.baseDelay);
+		}
 
 		// Hired-gun races, the tutorial among them, are run in the hired car at full health.
 		Vehicle vehicle = GameState.CurrentVehicle;

@@ -28,9 +28,14 @@ public class RaceTiming : MonoBehaviour
 	public float[] lanePositionsX = new float[] { -2f, 2f };
 
 	/// <summary>
-	/// The cars in each lane; a lane without a car in a one-car run stays null.
+	/// The cars this client drives and times, by lane; a lane without one stays null.
 	/// </summary>
 	public MobileCarControllerProxy[] cars = new MobileCarControllerProxy[2];
+
+	/// <summary>
+	/// In an online race, the other player's lane, timed by their client and reported here.
+	/// </summary>
+	public int remoteLane = -1;
 	public int playerLaneIndex;
 	public MobileCarControllerProxy playerCarController;
 	public TreeType treeType;
@@ -82,25 +87,40 @@ public class RaceTiming : MonoBehaviour
 		}
 		treeStarted = false;
 		raceOver = false;
+		remoteLane = -1;
 		if (Reset != null)
 			Reset();
 	}
 
 	void Update()
 	{
-		if (raceOver || (cars[0] == null && cars[1] == null))
+		if (raceOver || (!InUse(0) && !InUse(1)))
 			return;
 		for (int lane = 0; lane < 2; lane++)
 		{
 			if (cars[lane] != null && !runComplete[lane])
 				Watch(lane);
 		}
-		if (!treeStarted && (cars[0] == null || staged[0]) && (cars[1] == null || staged[1]))
+		if (!treeStarted && (!InUse(0) || staged[0]) && (!InUse(1) || staged[1]))
 			StartTree();
 		if (treeStarted)
 			RunTree();
-		if ((cars[0] == null || runComplete[0]) && (cars[1] == null || runComplete[1]))
+		if ((!InUse(0) || runComplete[0]) && (!InUse(1) || runComplete[1]))
 			Complete();
+	}
+
+	bool InUse(int lane)
+	{
+		return cars[lane] != null || lane == remoteLane;
+	}
+
+	/// <summary>
+	/// In an online race, tells the other player how this client's lane is doing.
+	/// </summary>
+	void Report(int lane, TreeStatus treeStatus, RunStage runStage)
+	{
+		if (remoteLane >= 0)
+			MultiplayerManager.Instance.UpdateStatus(treeStatus, runStage, timeslips[lane], lane);
 	}
 
 	void Watch(int lane)
@@ -112,6 +132,7 @@ public class RaceTiming : MonoBehaviour
 			preStaged[lane] = true;
 			if (Staged != null)
 				Staged(lane, false);
+			Report(lane, TreeStatus.PRESTAGED, RunStage.PRESTAGED);
 		}
 		if (preStaged[lane] && !staged[lane] && z >= stagedBeam.position.z)
 		{
@@ -119,6 +140,7 @@ public class RaceTiming : MonoBehaviour
 			restZ[lane] = z;
 			if (Staged != null)
 				Staged(lane, true);
+			Report(lane, TreeStatus.STAGED, RunStage.STAGED);
 		}
 		if (!staged[lane])
 			return;
@@ -131,6 +153,7 @@ public class RaceTiming : MonoBehaviour
 				leftTime[lane] = Time.time;
 				if (!treeStarted || Time.time < greenTime[lane])
 					Foul(lane);
+				Report(lane, disqualified[lane] ? TreeStatus.RED : TreeStatus.GREEN, RunStage.LAUNCHED);
 			}
 			return;
 		}
@@ -151,7 +174,10 @@ public class RaceTiming : MonoBehaviour
 			slip.trap1320MPH = mph;
 			slip.dialTime = dialIn[lane];
 			slip.overUnderTime = slip.finishTime - dialIn[lane];
+			slip.reactionTime = leftTime[lane] - greenTime[lane];
 			runComplete[lane] = true;
+			if (remoteLane >= 0)
+				MultiplayerManager.Instance.RunComplete(lane, slip);
 		}
 	}
 
@@ -180,9 +206,8 @@ public class RaceTiming : MonoBehaviour
 		float slowerDial = Mathf.Max(dialIn[0], dialIn[1]);
 		for (int lane = 0; lane < 2; lane++)
 		{
-			float handicap = isBracket && cars[0] != null && cars[1] != null ? slowerDial - dialIn[lane] : 0f;
+			float handicap = isBracket && InUse(0) && InUse(1) ? slowerDial - dialIn[lane] : 0f;
 			greenTime[lane] = treeStartTime + handicap + (treeType == TreeType.PRO ? 0.4f : 1.5f);
-			timeslips[lane].reactionTime = 0f;
 			if (cars[lane] != null && GreenLightExpected != null)
 				GreenLightExpected(lane, greenTime[lane]);
 		}
@@ -192,7 +217,7 @@ public class RaceTiming : MonoBehaviour
 	{
 		for (int lane = 0; lane < 2; lane++)
 		{
-			if (cars[lane] == null)
+			if (!InUse(lane))
 				continue;
 			float start = greenTime[lane] - (treeType == TreeType.PRO ? 0.4f : 1.5f);
 			while (ambersShown[lane] < 3 && Time.time >= start + (treeType == TreeType.PRO ? 0f : 0.5f * ambersShown[lane]))
@@ -222,14 +247,14 @@ public class RaceTiming : MonoBehaviour
 		float[] finishAt = new float[2];
 		for (int lane = 0; lane < 2; lane++)
 		{
-			if (cars[lane] == null)
-				continue;
-			timeslips[lane].reactionTime = leftTime[lane] - greenTime[lane];
-			finishAt[lane] = leftTime[lane] + timeslips[lane].finishTime;
+			if (cars[lane] != null)
+				timeslips[lane].reactionTime = leftTime[lane] - greenTime[lane];
+			finishAt[lane] = greenTime[lane] + timeslips[lane].reactionTime + timeslips[lane].finishTime;
 		}
-		if (cars[0] == null || cars[1] == null)
+		if (!InUse(0) || !InUse(1))
 		{
-			timeslips[cars[0] != null ? 0 : 1].won = !disqualified[cars[0] != null ? 0 : 1];
+			int lane = InUse(0) ? 0 : 1;
+			timeslips[lane].won = !disqualified[lane];
 		}
 		else
 		{
@@ -237,7 +262,7 @@ public class RaceTiming : MonoBehaviour
 			if (disqualified[0] != disqualified[1])
 				winner = disqualified[0] ? 1 : 0;
 			else if (disqualified[0])
-				winner = leftTime[0] - greenTime[0] > leftTime[1] - greenTime[1] ? 0 : 1;
+				winner = timeslips[0].reactionTime > timeslips[1].reactionTime ? 0 : 1;
 			else if (isBracket)
 			{
 				bool out0 = timeslips[0].overUnderTime < 0f;
@@ -258,13 +283,38 @@ public class RaceTiming : MonoBehaviour
 
 	public void SetOpponentDialIn(float opponentDialIn)
 	{
+		dialIn[playerLaneIndex == 0 ? 1 : 0] = opponentDialIn;
 	}
 
+	/// <summary>
+	/// The other player's lane as their client reports it: its staging lights up the tree here,
+	/// and a red light disqualifies it.
+	/// </summary>
 	public void MultiplayerUpdate(TreeStatus treeStatus, RunStage runStage, Timeslip timeslip, int laneIndex)
 	{
+		if (runStage >= RunStage.PRESTAGED && !preStaged[laneIndex])
+		{
+			preStaged[laneIndex] = true;
+			if (Staged != null)
+				Staged(laneIndex, false);
+		}
+		if (runStage >= RunStage.STAGED && !staged[laneIndex])
+		{
+			staged[laneIndex] = true;
+			if (Staged != null)
+				Staged(laneIndex, true);
+		}
+		if (treeStatus == TreeStatus.RED && !disqualified[laneIndex])
+			Foul(laneIndex);
 	}
 
+	/// <summary>
+	/// The other player's finished run, with their timeslip.
+	/// </summary>
 	public void MultiplayerRunComplete(int laneIndex, Timeslip timeslip)
 	{
+		timeslips[laneIndex] = timeslip;
+		disqualified[laneIndex] = disqualified[laneIndex] || timeslip.reactionTime < 0f;
+		runComplete[laneIndex] = true;
 	}
 }

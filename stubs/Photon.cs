@@ -246,7 +246,12 @@ public static class PhotonNetwork
 		player.name = playerName;
 		player.isMasterClient = true;
 		rooms.Add(made);
-		Console.WriteLine("[Photon] create room " + roomName);
+		List<string> shown = new List<string>();
+		foreach (KeyValuePair<object, object> pair in made.customProperties)
+		{
+			shown.Add(pair.Key + "=" + pair.Value);
+		}
+		Console.WriteLine("[Photon] create room " + roomName + " {" + string.Join(", ", shown) + "}");
 		room = made;
 		otherPlayers = new PhotonPlayer[0];
 		insideLobby = false;

@@ -37,9 +37,12 @@ namespace UnityEngine
 	}
 
 	// Starts the request at once on a background task; a coroutine that yields it waits for isDone.
+	// The simulated clock runs faster than the network, so that wait holds the frame until the
+	// answer is in (as if it came within the frame), for at most 30 s.
 	public class WWW
 	{
 		static readonly HttpClient client = new HttpClient();
+		readonly Task fetch;
 		volatile bool doneField;
 		string textField = "";
 		string errorField;
@@ -47,7 +50,7 @@ namespace UnityEngine
 		public WWW(string url)
 		{
 			this.url = url;
-			Task.Run(() => Fetch(url));
+			fetch = Task.Run(() => Fetch(url));
 		}
 
 		public string url { get; private set; }
@@ -65,6 +68,12 @@ namespace UnityEngine
 		public string error
 		{
 			get { return doneField ? errorField : null; }
+		}
+
+		internal bool Wait()
+		{
+			fetch.Wait(TimeSpan.FromSeconds(30));
+			return doneField;
 		}
 
 		async Task Fetch(string address)

@@ -257,7 +257,7 @@ namespace UnityEngine
 			switch (c.waitingOn)
 			{
 				case WaitForSeconds _: return nextFrame && Time.time >= c.resumeAt;
-				case WWW www: return www.isDone;
+				case WWW www: return www.Wait();
 				case Coroutine other: return other.done;
 				default: return nextFrame;
 			}
