@@ -63,5 +63,52 @@ namespace Tests
 			GameState.AddCash(cash - GameState.Cash);
 			GameState.AddGold(gold - GameState.Gold);
 		}
+
+		/// <summary>
+		/// Runs input lines of the start in this process and returns what they print.
+		/// </summary>
+		public static string Play(params string[] lines)
+		{
+			StringWriter output = new StringWriter();
+			foreach (string line in lines)
+				Example.Program.Run(line, output);
+			return output.ToString();
+		}
+
+		/// <summary>
+		/// Drives the player's car through a started race as a player would: holds LaunchControl
+		/// at the green of its lane (or before it, when early), taps ShiftUp at the shift light,
+		/// and runs on until the race is over and its result shown.
+		/// </summary>
+		public static string Drive(bool early = false)
+		{
+			StringWriter output = new StringWriter();
+			RaceTiming timing = Example.Scene.timing;
+			UITree tree = UnityEngine.Object.FindObjectOfType<UITree>();
+			bool launched = false;
+			for (int frame = 0; frame < 3000 && !timing.raceOver; frame++)
+			{
+				MobileCarControllerProxy car = timing.playerCarController;
+				GameObject green = timing.playerLaneIndex == 0 ? tree.leftLightsOn[3] : tree.rightLightsOn[3];
+				GameObject stage = timing.playerLaneIndex == 0 ? tree.leftStagedLightsOn[3] : tree.rightStagedLightsOn[3];
+				Drivetrain drivetrain = car.GetComponent<Drivetrain>();
+				if (!launched && (early ? stage.activeSelf : green.activeSelf))
+				{
+					Example.Program.Run("press LaunchControl", output);
+					launched = true;
+				}
+				else if (launched && drivetrain.rpm > car.GetComponent<Dashboard>().shiftLightRPM && drivetrain.gear < drivetrain.gearRatios.Length - 1)
+				{
+					Example.Program.Run("press ShiftUp", output);
+					Example.Program.Run("release", output);
+					Example.Program.Run("press LaunchControl", output);
+				}
+				else
+					Host.Frame();
+			}
+			Example.Program.Run("release", output);
+			Example.Program.Run("wait 4", output);
+			return output.ToString();
+		}
 	}
 }
