@@ -173,8 +173,8 @@ namespace Example
 		}
 
 		/// <summary>
-		/// In place of a renderer: the active screens, the text of every active label (list items
-		/// marked with their names), then the sliders and the toggle buttons.
+		/// In place of a renderer: the active screens, then every active label, slider, toggle
+		/// button, light, gauge and camera view, one line each, or one line per list item.
 		/// </summary>
 		public static void PrintScreen(TextWriter output)
 		{
@@ -194,6 +194,8 @@ namespace Example
 				}
 				if (item == null)
 					lines.Add("  " + text);
+				else if (widget is UITexture)
+					continue;
 				else if (items.ContainsKey(item))
 					lines[items[item]] += " | " + text;
 				else
@@ -215,6 +217,12 @@ namespace Example
 				return name + ((UISlider)widget).value.ToString("0.00", CultureInfo.InvariantCulture);
 			if (widget is UIButton)
 				return name + (((UIButton)widget).defaultColor == Color.white ? "on" : "off");
+			if (widget is UITexture)
+				return name + (((UITexture)widget).color.a > 0f ? "lit" : "dark");
+			if (widget is Camera && widget != Scene.ui.uiCamera && ((Camera)widget).enabled)
+				return "view: " + widget.gameObject.name;
+			if (widget is CircularGauage)
+				return name + Mathf.RoundToInt(((CircularGauage)widget).value);
 			return null;
 		}
 	}

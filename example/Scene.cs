@@ -146,7 +146,7 @@ namespace Example
 			ui.carCamera.AddComponent<AudioListener>();
 			ui.carCameras = Child("carCameras", uiRoot.transform).transform;
 			foreach (string view in new string[] { "CameraHood", "CameraRoof", "CameraDriversAway", "CameraPassengers", "CameraPassengerAway", "CameraDrivers" })
-				Child(view, ui.carCameras, false);
+				Child(view, ui.carCameras, false).AddComponent<Camera>();
 
 			BuildPlay(Screen("Play"));
 			BuildRaceOver(Screen("RaceOver"));
