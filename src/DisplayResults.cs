@@ -125,7 +125,7 @@ public class DisplayResults : MonoBehaviour {
 	}
 	
 	public void NextRace() {
-		if (GameState.currentRace.id + 2 < Race.CareerRaces.Length) {
+		if (GameState.currentRace.id < Race.CareerRaces.Length) {
 			GameState.currentRace = Race.CareerRaces[GameState.currentRace.id];
 			UIController.Instance.StartRace(Random.Range(0, 2), true);
 		}
@@ -370,7 +370,7 @@ public class DisplayResults : MonoBehaviour {
 					int raceCount = -1;
 					int sponsorCount = -1;
 					int gunCount = -1;
-					for (int i = GameState.currentRace.id + 1; i < Race.CareerRaces.Length; i++) {
+					for (int i = GameState.currentRace.id; i < Race.CareerRaces.Length; i++) {
 						if (Race.CareerRaces[i].type == RaceType.HIREDGUN && Race.CareerRaces[i].groupID == GameState.currentRace.groupID && gunCount == -1) {
 							gunCount = i - GameState.currentRace.id;	
 						}
