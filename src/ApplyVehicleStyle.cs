@@ -157,7 +157,7 @@ public class ApplyVehicleStyle : MonoBehaviour
 		// Set the color of the stock or scoop depending on the selection
 		SetHoodColor();
 		SetSpoilerColor();
-		wheelieBars.SetActive(false);
+		wheelieBars.SetActive(style.HasWheelieBar);
 		
 			// With forceColor false the body keeps its paint, but hood and spoiler still take
 			// mainMaterial's color.

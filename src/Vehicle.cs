@@ -485,7 +485,7 @@ public class Vehicle {
 						// Flags come from substrings of the upgrade name; for tires, later checks
 						// override earlier ones, so Full Slicks wins over any other match.
 						string modName = Modification.Modifications[modId].name.ToUpper();
-						if ( modName .Contains("BLOWER") ) vehicle.hasBlower = true;
+						if ( modName .Contains("SUPERCHARGER") ) vehicle.hasBlower = true;
 						if ( modName.Contains("NITROUS") ) vehicle.hasNitrous = true;
 						if ( modName.Contains("TURBO") ) vehicle.hasTurbo = true;
 						if ( modName.Contains("WHEELIE") ) vehicle.hasWheelieBar = true;
