@@ -31,6 +31,9 @@ namespace Example
 
 		public static void Start()
 		{
+			// The player runs scripts in the invariant culture, whatever the machine's locale.
+			CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
+			CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 			foreach (GameObject root in Scene.Build(RemoteCodeServer.Start()))
 				root.SetActive(true);
 			Host.Start();

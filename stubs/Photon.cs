@@ -393,6 +393,7 @@ public static class PhotonNetwork
 		nextRoom = 1;
 		nextView = 1;
 		nextPlayer = 2;
+		callbacks.Clear();
 	}
 
 	static GameObject Make(string prefabName, Vector3 position, Quaternion rotation, bool mine, PhotonPlayer owner)
@@ -452,8 +453,31 @@ public static class PhotonNetwork
 		}
 	}
 
-	// Calls a callback on every MonoBehaviour in the scene that has it, as PUN does.
+	static readonly List<KeyValuePair<string, object[]>> callbacks = new List<KeyValuePair<string, object[]>>();
+	static PhotonHandler handler;
+
+	// Callbacks wait for the next frame, as PUN delivers them from its own Update.
 	static void Call(string methodName, params object[] args)
+	{
+		callbacks.Add(new KeyValuePair<string, object[]>(methodName, args));
+		if (handler == null)
+		{
+			handler = new GameObject("PhotonHandler").AddComponent<PhotonHandler>();
+		}
+	}
+
+	internal static void DispatchCallbacks()
+	{
+		KeyValuePair<string, object[]>[] due = callbacks.ToArray();
+		callbacks.Clear();
+		foreach (KeyValuePair<string, object[]> callback in due)
+		{
+			Deliver(callback.Key, callback.Value);
+		}
+	}
+
+	// Calls a callback on every MonoBehaviour in the scene that has it, as PUN does.
+	static void Deliver(string methodName, object[] args)
 	{
 		BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 		foreach (UnityEngine.MonoBehaviour behaviour in UnityEngine.Object.FindObjectsOfType<UnityEngine.MonoBehaviour>())
@@ -484,5 +508,14 @@ public static class PhotonNetwork
 		{
 			System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
 		}
+	}
+}
+
+// PUN's own scene object: delivers the network's callbacks once a frame.
+public class PhotonHandler : UnityEngine.MonoBehaviour
+{
+	void Update()
+	{
+		PhotonNetwork.DispatchCallbacks();
 	}
 }

@@ -1,0 +1,267 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using ExitGames.Client.Photon;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+	public class OnlineTests : IDisposable
+	{
+		const string Lobby = "tap UIController.ShowScreen Race\ntap RaceScreen.ShowScreen Multiplayer\nwait 1.5";
+
+		readonly float dial;
+		readonly long xp;
+
+		public OnlineTests()
+		{
+			InProcess.Start();
+			PhotonNetwork.Reset();
+			GameState.IsMember = false;
+			GameState.RacerName = "Speedy";
+			Vehicle car = Vehicle.Vehicles[0];
+			car.isOwned = true;
+			car.Save();
+			GameState.CurrentVehicle = car;
+			dial = car.dialIn;
+			xp = GameState.XP;
+			InProcess.Play("tap UIController.HideMessage", "tap UIController.ExitGame");
+			InProcess.SetBalances(5000, 0);
+		}
+
+		public void Dispose()
+		{
+			InProcess.Play("tap UIController.HideMessage", "tap UIController.ExitGame");
+			PhotonNetwork.Reset();
+			GameState.CurrentVehicle.dialIn = dial;
+			GameState.CurrentVehicle.Save();
+			GameState.AddXP(xp - GameState.XP);
+		}
+
+		static void List(string host, MultiplayerRaceType type, int wager, string pin = "", float dial = 0f)
+		{
+			Hashtable room = new Hashtable { { "racerName", host }, { "password", pin }, { "type", (int)type }, { "wager", wager }, { "powerAdder", "Blown" }, { "tires", "Slicks" }, { "dial", dial }, { "treeType", 0 }, { "lane", 0 }, { "isMember", false }, { "color", "1,0,0" }, { "wheelieBars", false }, { "stage", 2 }, { "tier", 3 }, { "location", 2 } };
+			PhotonNetwork.ListRemoteRoom("room-" + host, room, host);
+		}
+
+		// Runs input lines in this process (several to a string, by line), with the stand-ins' prints.
+		static string Play(params string[] lines)
+		{
+			TextWriter console = Console.Out;
+			StringWriter printed = new StringWriter();
+			Console.SetOut(printed);
+			try
+			{
+				string output = InProcess.Play(string.Join("\n", lines).Split('\n'));
+				return printed + output;
+			}
+			finally
+			{
+				Console.SetOut(console);
+			}
+		}
+
+		// The other side, in their lane (the host's 0 by default): their car, their vehicle, their staging and their finished run.
+		static string RaceAgainst(Timeslip theirs, int lane = 0)
+		{
+			PhotonView view = MultiplayerManager.Instance.photonView;
+			PhotonNetwork.InstantiateRemote("Exotic_14", Vector3.zero, Quaternion.identity);
+			PhotonNetwork.DeliverRPC(view, "ReceiveVehicle", "Rival|0|1,0,0|True|False|False|False|Slicks|Blown|||Stock");
+			PhotonNetwork.DeliverRPC(view, "ReceiveBaseDelay", 1f);
+			PhotonNetwork.DeliverRPC(view, "ReceiveUpdate", (int)TreeStatus.STAGED, (int)RunStage.STAGED, new Timeslip().Serialize(), lane);
+			PhotonNetwork.DeliverRPC(view, "ReceiveRunComplete", lane, theirs.Serialize());
+			TextWriter console = Console.Out;
+			StringWriter printed = new StringWriter();
+			Console.SetOut(printed);
+			try
+			{
+				InProcess.Drive();
+			}
+			finally
+			{
+				Console.SetOut(console);
+			}
+			return printed + Play("screen");
+		}
+
+		static string Keys(string pin)
+		{
+			return string.Join("\n", pin.Select(c => "tap EnterPINScreen.Entry" + c)) + "\ntap EnterPINScreen.Done";
+		}
+
+		static Timeslip Slip(float reaction, float finish)
+		{
+			Timeslip slip = new Timeslip();
+			slip.reactionTime = reaction;
+			slip.sixtyFootTime = finish / 6f;
+			slip.sixSixtyFootTime = finish * 0.6f;
+			slip.trap660MPH = 45.5f;
+			slip.finishTime = finish;
+			slip.trap1320MPH = 61.25f;
+			return slip;
+		}
+
+		[Fact]
+		public void AHostWhoWinsIsPaidOnceAndHostsNothingMore()
+		{
+			string hosted = Play(Lobby, "tap MultiplayerScreen.HostRace HEADS_UP", "tap HostScreen.NextWager", "tap HostScreen.Host");
+			PhotonNetwork.RemotePlayerJoins("Rival");
+			string raced = RaceAgainst(Slip(0.5f, 30f), 1);
+			Assert.Single(Regex.Matches(hosted + raced, "create room"));
+			Assert.Contains("You won!", raced);
+			Assert.Contains("theirName: Rival", raced);
+			Assert.Equal(5100, GameState.Cash);
+		}
+
+		[Fact]
+		public void OpeningMultiplayerConnectsAndShowsOpenRaceCountsAndTheLobbyLines()
+		{
+			List("Rival", MultiplayerRaceType.HEADS_UP, 500);
+			string shown = Play(Lobby, "screen");
+			Assert.Contains("[Photon] connect", shown);
+			Assert.Contains("headsupCount: 1 races", shown);
+			Assert.Contains("bracketCount: -- races", shown);
+			Assert.Contains("[Rival] name: Rival | comboDetails: Tier: 3, Stage: 2 | dial: N/A | wager: $500 | treeType: Full Tree", shown);
+		}
+
+		[Fact]
+		public void HostingListsThePrivateRaceWithItsPinAndABracketRaceAsksTheDialInFirst()
+		{
+			using (Runner game = new Runner())
+			{
+				string shown = game.Play("tap UIController.TutorialNever", "tap UIController.HideNoCar", "tap UIController.BuyVehicle", "tap UIController.ShowScreen Race", "tap RaceScreen.ShowScreen Multiplayer", "wait 1.5",
+					"tap MultiplayerScreen.HostRace HEADS_UP", "tap HostScreen.NextWager", "tap HostScreen.SetRightLane", "tap HostScreen.SetTreePro", "tap HostScreen.SetPrivate", "tap HostScreen.Host", "wait 1", "screen", "tap UIController.ExitGame",
+					"tap UIController.ShowScreen Race", "tap RaceScreen.ShowScreen Multiplayer", "wait 1.5", "tap MultiplayerScreen.HostRace BRACKET", "tap HostScreen.SetPublic", "tap HostScreen.Host", "screen",
+					"tap SetDialIn.Entry1", "tap SetDialIn.Entry2", "tap SetDialIn.EntryPoint", "tap SetDialIn.Entry5", "tap SetDialIn.Done", "wait 1", "screen");
+				string pin = Regex.Match(shown, @"Race PIN: (\d{6})\r?\n").Groups[1].Value;
+				Assert.NotEqual("", pin);
+				Assert.Matches(@"\[Photon\] create room \S+ \{racerName=Guest, password=" + pin + ", type=0, wager=100, .*treeType=1, lane=1,", shown);
+				string bracket = shown.Substring(shown.IndexOf("HostRace BRACKET"));
+				Assert.True(bracket.IndexOf("dialIn: 0") < bracket.IndexOf("[Photon] create room"));
+				Assert.Matches(@"create room \S+ \{racerName=Guest, password=, type=1, .*dial=12.5,", bracket);
+				Assert.Contains("waitingLabel: Waiting for competitor to join.\n", bracket.Replace("\r", ""));
+			}
+		}
+
+		[Fact]
+		public void JoiningFromTheLobbyRacesTheOtherPlayerAndPaysTheWagerToTheWinner()
+		{
+			List("Rival", MultiplayerRaceType.HEADS_UP, 500);
+			string joined = Play(Lobby, "tap MultiplayerRaceLine.StartRace @Rival", "wait 0.1");
+			Assert.Contains("[Photon] join room room-Rival", joined);
+			Assert.Equal(4500, GameState.Cash);
+			string end = RaceAgainst(Slip(0.3f, 40f));
+			Assert.Contains("messageLabel: Now racing: Rival", end);
+			Assert.Contains("Screens: RaceOver", end);
+			Assert.Contains("wonLost: You won!", end);
+			Assert.Contains("myName: Speedy", end);
+			Assert.Contains("theirName: Rival", end);
+			Assert.Equal(5500, GameState.Cash);
+		}
+
+		[Fact]
+		public void TheirTimeslipCrossesIntactAndOursIsSentAsShownAndALossKeepsTheWager()
+		{
+			List("Rival", MultiplayerRaceType.HEADS_UP, 500);
+			Play(Lobby, "tap MultiplayerRaceLine.StartRace @Rival");
+			string end = RaceAgainst(Slip(0.125f, 3.5f));
+			Assert.Contains("wonLost: You lost!", end);
+			Assert.Contains("payout: -$500", end);
+			Assert.Equal(4500, GameState.Cash);
+			foreach (string shown in new string[] { "rt them: 0.125", "sixty them: 0.583", "sixSixtyET them: 2.1", "sixSixtyMPH them: 45.5", "quarterET them: 3.5", "quarterMPH them: 61.25" })
+				Assert.Contains(shown, end);
+			Timeslip sent = new Timeslip(Regex.Match(end, "ReceiveRunComplete\\(1, \"([^\"]*)\"\\)").Groups[1].Value);
+			Assert.True(sent.finishTime > 0f);
+			Assert.Contains("quarterET you: " + Utility.Round(sent.finishTime), end);
+			Assert.Contains("quarterMPH you: " + Utility.Round(sent.trap1320MPH), end);
+			Assert.Contains("rt you: " + Utility.Round(sent.reactionTime), end);
+		}
+
+		[Fact]
+		public void TypingAListedPinJoinsThatPrivateRaceAndAnyOtherPinIsNotFound()
+		{
+			List("Hidden", MultiplayerRaceType.HEADS_UP, 250, "123456");
+			string wrong = Play(Lobby, "tap UIController.EnterPIN", Keys("123455"), "screen");
+			Assert.Contains("messageLabel: Race not found!", wrong);
+			Assert.DoesNotContain("join room", wrong);
+			string right = Play("tap UIController.HideMessage", "tap EnterPINScreen.Clear", Keys("123456"), "wait 0.1", "screen");
+			Assert.Contains("[Photon] join room room-Hidden", right);
+			Assert.Contains("Screens: Play", right);
+			Assert.Equal(4750, GameState.Cash);
+		}
+
+		[Fact]
+		public void AWagerBeyondCashAndGoldOpensBuyGoldWhetherHostingOrJoiningAndTakesNothing()
+		{
+			List("Rival", MultiplayerRaceType.HEADS_UP, 500);
+			List("Hidden", MultiplayerRaceType.HEADS_UP, 500, "424242");
+			InProcess.SetBalances(50, 0);
+			foreach (string way in new string[] { "tap MultiplayerRaceLine.StartRace @Rival", "tap UIController.EnterPIN\n" + Keys("424242"), "tap MultiplayerScreen.HostRace HEADS_UP\ntap HostScreen.NextWager\ntap HostScreen.Host" })
+			{
+				string shown = Play(Lobby, way, "screen");
+				Assert.Contains("Screens: BuyCoins", shown);
+				Assert.Contains("messageLabel: You don't have enough cash for that wager.", shown);
+				Assert.DoesNotContain(" room ", shown);
+				Assert.Equal(50, GameState.Cash);
+			}
+		}
+
+		[Fact]
+		public void APrivateRaceGetsASixDigitPinNoListedRaceHas()
+		{
+			string host = Lobby + "\ntap MultiplayerScreen.HostRace HEADS_UP\ntap HostScreen.SetPrivate";
+			UnityEngine.Random.InitState(7);
+			UnityEngine.Random.Range(1, 9);
+			string drawn = Utility.RandomString(6);
+			Play(host);
+			UnityEngine.Random.InitState(7);
+			Assert.Contains("Race PIN: " + drawn, Play("tap HostScreen.Host", "screen", "tap UIController.ExitGame"));
+			List("Taken", MultiplayerRaceType.GRUDGE, 0, drawn);
+			Play(host);
+			UnityEngine.Random.InitState(7);
+			string shown = Play("tap HostScreen.Host", "screen");
+			Assert.Matches(@"Race PIN: \d{6}", shown);
+			Assert.DoesNotContain("PIN: " + drawn, shown);
+		}
+
+		[Fact]
+		public void EachLobbyCountsAndListsOnlyOpenPublicRacesOfItsType()
+		{
+			List("Rival", MultiplayerRaceType.HEADS_UP, 0);
+			List("Hidden", MultiplayerRaceType.HEADS_UP, 0, "123456");
+			List("Brax", MultiplayerRaceType.BRACKET, 250, "", 12.5f);
+			string shown = Play(Lobby, "screen", "tap MultiplayerScreen.ShowBracketLobby", "screen");
+			Assert.Contains("headsupCount: 1 races", shown);
+			Assert.Contains("bracketCount: 1 races", shown);
+			Assert.DoesNotContain("[Hidden]", shown);
+			string bracket = shown.Substring(shown.IndexOf("ShowBracketLobby"));
+			Assert.Contains("[Brax] name: Brax | comboDetails: Tier: 3, Stage: 2 | dial: 12.50 | wager: $250", bracket);
+			Assert.DoesNotContain("[Rival]", bracket);
+			Assert.Contains("[Rival] name: Rival", shown.Substring(0, shown.IndexOf("ShowBracketLobby")));
+			string after = Play("tap MultiplayerScreen.ShowHeadsupLobby", "tap MultiplayerRaceLine.StartRace @Rival", "tap UIController.ExitGame", Lobby, "screen");
+			Assert.Contains("join room room-Rival", after);
+			Assert.Contains("headsupCount: -- races", after);
+			Assert.DoesNotContain("[Rival]", after);
+		}
+
+		[Fact]
+		public void IndexRacesUseTheirFixedDialsWithoutAskingWhetherHostingOrJoining()
+		{
+			foreach (string index in new string[] { "INDEX1050 type=3 10.5", "INDEX590 type=5 5.9" })
+			{
+				string[] part = index.Split(' ');
+				string shown = Play(Lobby, "tap MultiplayerScreen.HostRace " + part[0], "tap HostScreen.SetPublic", "tap HostScreen.Host", "screen", "tap UIController.ExitGame");
+				Assert.Matches(@"create room \S+ \{racerName=Speedy, password=, " + part[1] + ", .*dial=" + part[2] + ",", shown);
+				Assert.Contains("ReceiveDialIn(" + part[2] + ")", shown);
+				Assert.DoesNotContain("dialIn: ", shown);
+			}
+			List("Indy", MultiplayerRaceType.INDEX890, 0);
+			string joined = Play(Lobby, "tap MultiplayerScreen.Show890Lobby", "tap MultiplayerRaceLine.StartRace @Indy", "screen");
+			Assert.Contains("join room room-Indy", joined);
+			Assert.Contains("ReceiveDialIn(8.9)", joined);
+			Assert.DoesNotContain("dialIn: ", joined);
+		}
+	}
+}
