@@ -135,7 +135,6 @@ namespace Example
 				control.AddComponent<Collider>();
 				control.transform.position = new Vector3(100f + 200f * i, 100f, 0f);
 			}
-			ui.brakeButton = raceUI.transform.Find("Brake").gameObject;
 
 			GameObject tutorial = Child("tutorial", Screen("Play"), false);
 			ui.tutorial = tutorial;
