@@ -72,5 +72,4 @@ public class UISprite : MonoBehaviour
 public class UIButton : MonoBehaviour
 {
 	public Color defaultColor = Color.white;
-	public bool isEnabled = true;
 }

@@ -47,11 +47,6 @@ public enum PhotonTargets
 
 public enum DisconnectCause
 {
-	ExceptionOnConnect,
-	DisconnectByServerTimeout,
-	DisconnectByClientTimeout,
-	InternalReceiveException,
-	MaxCcuReached
 }
 
 [AttributeUsage(AttributeTargets.Method)]
@@ -61,8 +56,6 @@ public class PunRPC : Attribute
 
 public class PhotonMessageInfo
 {
-	public PhotonPlayer sender;
-	public double timestamp;
 }
 
 // Values written in order and read back in the same order.
@@ -70,11 +63,6 @@ public class PhotonStream
 {
 	public bool isWriting;
 	Queue<object> values = new Queue<object>();
-
-	public PhotonStream(bool isWriting)
-	{
-		this.isWriting = isWriting;
-	}
 
 	public void Serialize(ref Vector3 value)
 	{
@@ -104,14 +92,10 @@ public class PhotonStream
 public class PhotonPlayer
 {
 	public string name = "";
-	public int ID;
-	public bool isMasterClient;
 
-	public PhotonPlayer(int id, string name, bool isMasterClient)
+	public PhotonPlayer(string name)
 	{
-		ID = id;
 		this.name = name;
-		this.isMasterClient = isMasterClient;
 	}
 }
 
@@ -121,7 +105,6 @@ public class RoomInfo
 	public bool open = true;
 	public bool visible = true;
 	public int playerCount;
-	public int maxPlayers;
 	public ExitGames.Client.Photon.Hashtable customProperties = new ExitGames.Client.Photon.Hashtable();
 }
 
@@ -143,8 +126,6 @@ public class RoomOptions
 public class PhotonView : UnityEngine.MonoBehaviour
 {
 	public bool isMine = true;
-	public int viewID;
-	public PhotonPlayer owner;
 
 	public void RPC(string methodName, PhotonTargets target, params object[] parameters)
 	{
@@ -173,13 +154,11 @@ public static class PhotonNetwork
 	public static bool autoJoinLobby = true;
 	public static string playerName = "";
 	public static Room room;
-	public static PhotonPlayer player = new PhotonPlayer(1, "", true);
+	public static PhotonPlayer player = new PhotonPlayer("");
 	public static PhotonPlayer[] otherPlayers = new PhotonPlayer[0];
 
 	static List<Room> rooms = new List<Room>();
 	static int nextRoom = 1;
-	static int nextView = 1;
-	static int nextPlayer = 2;
 
 	public static bool inRoom
 	{
@@ -232,7 +211,6 @@ public static class PhotonNetwork
 		made.playerCount = 1;
 		if (options != null)
 		{
-			made.maxPlayers = options.maxPlayers;
 			made.open = options.isOpen;
 			made.visible = options.isVisible;
 			if (options.customRoomProperties != null)
@@ -244,7 +222,6 @@ public static class PhotonNetwork
 			}
 		}
 		player.name = playerName;
-		player.isMasterClient = true;
 		rooms.Add(made);
 		List<string> shown = new List<string>();
 		foreach (KeyValuePair<object, object> pair in made.customProperties)
@@ -270,7 +247,6 @@ public static class PhotonNetwork
 			return false;
 		}
 		player.name = playerName;
-		player.isMasterClient = false;
 		found.playerCount = 2;
 		room = found;
 		otherPlayers = new PhotonPlayer[] { found.host };
@@ -296,7 +272,6 @@ public static class PhotonNetwork
 		}
 		room = null;
 		otherPlayers = new PhotonPlayer[0];
-		player.isMasterClient = true;
 		Call("OnLeftRoom");
 		return true;
 	}
@@ -316,7 +291,7 @@ public static class PhotonNetwork
 
 	public static GameObject Instantiate(string prefabName, Vector3 position, Quaternion rotation, int group)
 	{
-		return Make(prefabName, position, rotation, true, player);
+		return Make(prefabName, position, rotation, true);
 	}
 
 	public static void Destroy(PhotonView view)
@@ -327,22 +302,13 @@ public static class PhotonNetwork
 		}
 	}
 
-	public static void Destroy(GameObject go)
-	{
-		if (go != null)
-		{
-			UnityEngine.Object.Destroy(go);
-		}
-	}
-
 	// Seam, for a test's own calls only: lists an open room with one player, hosted elsewhere.
 	public static void ListRemoteRoom(string name, ExitGames.Client.Photon.Hashtable properties, string hostPlayerName)
 	{
 		Room listed = new Room();
 		listed.name = name;
 		listed.playerCount = 1;
-		listed.maxPlayers = 2;
-		listed.host = new PhotonPlayer(nextPlayer++, hostPlayerName, true);
+		listed.host = new PhotonPlayer(hostPlayerName);
 		if (properties != null)
 		{
 			foreach (KeyValuePair<object, object> pair in properties)
@@ -356,8 +322,7 @@ public static class PhotonNetwork
 	// Seam, for a test's own calls only: the other player's car, which is not ours.
 	public static GameObject InstantiateRemote(string prefabName, Vector3 position, Quaternion rotation)
 	{
-		PhotonPlayer other = otherPlayers.Length > 0 ? otherPlayers[0] : new PhotonPlayer(nextPlayer++, "", false);
-		return Make(prefabName, position, rotation, false, other);
+		return Make(prefabName, position, rotation, false);
 	}
 
 	// Seam, for a test's own calls only: the other player's RPC reaches our [PunRPC] method.
@@ -373,7 +338,7 @@ public static class PhotonNetwork
 		{
 			return;
 		}
-		PhotonPlayer other = new PhotonPlayer(nextPlayer++, playerName, false);
+		PhotonPlayer other = new PhotonPlayer(playerName);
 		otherPlayers = new PhotonPlayer[] { other };
 		room.playerCount = 2;
 		Call("OnPhotonPlayerConnected", other);
@@ -387,16 +352,14 @@ public static class PhotonNetwork
 		autoJoinLobby = true;
 		playerName = "";
 		room = null;
-		player = new PhotonPlayer(1, "", true);
+		player = new PhotonPlayer("");
 		otherPlayers = new PhotonPlayer[0];
 		rooms.Clear();
 		nextRoom = 1;
-		nextView = 1;
-		nextPlayer = 2;
 		callbacks.Clear();
 	}
 
-	static GameObject Make(string prefabName, Vector3 position, Quaternion rotation, bool mine, PhotonPlayer owner)
+	static GameObject Make(string prefabName, Vector3 position, Quaternion rotation, bool mine)
 	{
 		UnityEngine.Object prefab = Resources.Load(prefabName);
 		GameObject made = prefab == null ? null : UnityEngine.Object.Instantiate(prefab, position, rotation) as GameObject;
@@ -409,8 +372,6 @@ public static class PhotonNetwork
 		if (view != null)
 		{
 			view.isMine = mine;
-			view.owner = owner;
-			view.viewID = nextView++;
 		}
 		return made;
 	}

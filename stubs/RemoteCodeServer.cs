@@ -38,20 +38,6 @@ public class RemoteCodeServer
 		}
 	}
 
-	public static void Stop()
-	{
-		lock (gate)
-		{
-			if (listener == null)
-			{
-				return;
-			}
-			listener.Close();
-			listener = null;
-			address = null;
-		}
-	}
-
 	static void Serve(HttpListener serving)
 	{
 		while (serving.IsListening)

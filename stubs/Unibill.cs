@@ -7,14 +7,11 @@ using System.Collections.Generic;
 public enum UnibillState
 {
 	SUCCESS,
-	SUCCESS_WITH_ERRORS,
 	CRITICAL_ERROR
 }
 
 public enum UnibillError
 {
-	STORE_UNAVAILABLE,
-	UNKNOWN_ITEM,
 	PURCHASE_FAILED
 }
 
@@ -84,15 +81,5 @@ public static class Unibiller
 		{
 			onPurchaseCompleteEvent(new PurchaseEvent(new PurchasableItem(itemId)));
 		}
-	}
-
-	// For tests: forgets every handler and error.
-	public static void Reset()
-	{
-		onBillerReady = null;
-		onPurchaseCompleteEvent = null;
-		onPurchaseFailed = null;
-		onPurchaseCancelled = null;
-		errors.Clear();
 	}
 }

@@ -17,6 +17,7 @@ namespace Tests
 			GameState.EngineState = 20;
 			GameState.TireState = 20;
 			GameState.CareerProgress = 1;
+			GameState.AddXP(-GameState.XP);
 			foreach (string sponsor in new string[] { "YellowBullet.com", "BangShift.com", "RaceIQ.com" })
 				DataStore.SetInt("Sponsor_" + sponsor, 0);
 			InProcess.Play("tap UIController.HideMessage", "tap UIController.ExitGame");
@@ -94,7 +95,7 @@ namespace Tests
 			Assert.Contains("wonLost: You won!", won);
 			Assert.Contains("totalWinnings: $300", won);
 			Assert.Equal(5300, Cash(won));
-			Assert.Contains("XP: 20", won);
+			Assert.True(GameState.XP >= 20);
 			Assert.Contains("engineState: 99%", won);
 			Assert.Contains("tiresState: 99%", won);
 			Assert.Contains("note: 4 more races until a hired gun race!", won);

@@ -6,7 +6,6 @@ namespace UnityEngine.Advertisements
 	public enum ShowResult
 	{
 		Failed,
-		Skipped,
 		Finished
 	}
 
@@ -27,19 +26,9 @@ namespace UnityEngine.Advertisements
 			return false;
 		}
 
-		public static bool isReady(string zoneId)
-		{
-			return false;
-		}
-
 		public static void Show()
 		{
 			Show(null, null);
-		}
-
-		public static void Show(string zoneId)
-		{
-			Show(zoneId, null);
 		}
 
 		public static void Show(string zoneId, ShowOptions options)

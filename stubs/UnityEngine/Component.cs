@@ -26,12 +26,6 @@ namespace UnityEngine
 			set { if (!(go is null)) go.name = value; }
 		}
 
-		public string tag
-		{
-			get { return go.tag; }
-			set { go.tag = value; }
-		}
-
 		internal virtual void ResetForCopy(GameObject owner)
 		{
 			go = owner;
@@ -39,14 +33,6 @@ namespace UnityEngine
 		}
 
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return go.GetComponent(type); }
-		public T[] GetComponents<T>() { return go.GetComponents<T>(); }
-		public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(false); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) { return go.GetComponentsInChildren<T>(includeInactive); }
-		public void SendMessage(string methodName) { go.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { go.SendMessage(methodName, value, options); }
 	}
 
 	public class Behaviour : Component
@@ -67,11 +53,6 @@ namespace UnityEngine
 				if (Host.running && !(go is null) && go.InScene)
 					Refresh();
 			}
-		}
-
-		public bool isActiveAndEnabled
-		{
-			get { return enabledField && !destroyed && !(go is null) && go.activeInHierarchy; }
 		}
 
 		internal override void ResetForCopy(GameObject owner)
@@ -120,26 +101,6 @@ namespace UnityEngine
 			Host.AddInvoke(this, methodName, time);
 		}
 
-		public void CancelInvoke()
-		{
-			Host.CancelInvokes(this, null);
-		}
-
-		public void CancelInvoke(string methodName)
-		{
-			Host.CancelInvokes(this, methodName);
-		}
-
-		public bool IsInvoking()
-		{
-			return Host.HasInvoke(this, null);
-		}
-
-		public bool IsInvoking(string methodName)
-		{
-			return Host.HasInvoke(this, methodName);
-		}
-
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
 			if (routine == null)
@@ -150,17 +111,6 @@ namespace UnityEngine
 				return null;
 			}
 			return Host.StartCoroutine(this, routine);
-		}
-
-		public void StopCoroutine(Coroutine routine)
-		{
-			if (!(routine is null))
-				routine.done = true;
-		}
-
-		public void StopAllCoroutines()
-		{
-			Host.StopCoroutines(this);
 		}
 	}
 
@@ -182,21 +132,6 @@ namespace UnityEngine
 			}
 			cache[(type, name)] = found;
 			return found;
-		}
-
-		// A one-parameter method that takes value, else a parameterless one.
-		internal static MethodInfo FindWithArgument(Type type, string name, object value)
-		{
-			for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
-				foreach (MethodInfo m in t.GetMethods(Flags))
-				{
-					if (m.Name != name)
-						continue;
-					ParameterInfo[] ps = m.GetParameters();
-					if (ps.Length == 1 && (value == null ? !ps[0].ParameterType.IsValueType : ps[0].ParameterType.IsInstanceOfType(value)))
-						return m;
-				}
-			return Find(type, name);
 		}
 
 		internal static void Send(Behaviour b, string name)

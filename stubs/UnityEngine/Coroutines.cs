@@ -36,7 +36,7 @@ namespace UnityEngine
 		}
 	}
 
-	// Starts the request at once on a background task; a coroutine that yields it waits for isDone.
+	// Starts the request at once on a background task; a coroutine that yields it waits for the answer.
 	// The simulated clock runs faster than the network, so that wait holds the frame until the
 	// answer is in (as if it came within the frame), for at most 30 s.
 	public class WWW
@@ -45,29 +45,15 @@ namespace UnityEngine
 		readonly Task fetch;
 		volatile bool doneField;
 		string textField = "";
-		string errorField;
 
 		public WWW(string url)
 		{
-			this.url = url;
 			fetch = Task.Run(() => Fetch(url));
-		}
-
-		public string url { get; private set; }
-
-		public bool isDone
-		{
-			get { return doneField; }
 		}
 
 		public string text
 		{
 			get { return doneField ? textField : ""; }
-		}
-
-		public string error
-		{
-			get { return doneField ? errorField : null; }
 		}
 
 		internal bool Wait()
@@ -83,13 +69,10 @@ namespace UnityEngine
 				using (HttpResponseMessage response = await client.GetAsync(address))
 				{
 					textField = await response.Content.ReadAsStringAsync();
-					if (!response.IsSuccessStatusCode)
-						errorField = (int)response.StatusCode + " " + response.ReasonPhrase;
 				}
 			}
-			catch (Exception e)
+			catch (Exception)
 			{
-				errorField = e.Message;
 			}
 			doneField = true;
 		}

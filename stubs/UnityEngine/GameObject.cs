@@ -1,16 +1,9 @@
 // Stand-in for the Unity engine: GameObject, its components and its active state.
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
-	public enum SendMessageOptions
-	{
-		RequireReceiver,
-		DontRequireReceiver
-	}
-
 	public sealed class GameObject : Object
 	{
 		// Every live GameObject, scene and asset, in creation order.
@@ -22,11 +15,6 @@ namespace UnityEngine
 		readonly Transform transformField;
 
 		public int layer;
-		public string tag = "Untagged";
-
-		public GameObject() : this("New Game Object")
-		{
-		}
 
 		public GameObject(string name)
 		{
@@ -104,14 +92,6 @@ namespace UnityEngine
 			return default(T);
 		}
 
-		public Component GetComponent(Type type)
-		{
-			foreach (Component c in components)
-				if (type.IsInstanceOfType(c))
-					return c;
-			return null;
-		}
-
 		public T[] GetComponents<T>()
 		{
 			List<T> found = new List<T>();
@@ -119,17 +99,6 @@ namespace UnityEngine
 				if (c is T t)
 					found.Add(t);
 			return found.ToArray();
-		}
-
-		public T GetComponentInChildren<T>()
-		{
-			T[] found = GetComponentsInChildren<T>(false);
-			return found.Length > 0 ? found[0] : default(T);
-		}
-
-		public T[] GetComponentsInChildren<T>()
-		{
-			return GetComponentsInChildren<T>(false);
 		}
 
 		public T[] GetComponentsInChildren<T>(bool includeInactive)
@@ -165,41 +134,6 @@ namespace UnityEngine
 			if (c is Behaviour b && Host.running && InScene)
 				b.Refresh();
 			return c;
-		}
-
-		public void SendMessage(string methodName)
-		{
-			SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-		}
-
-		public void SendMessage(string methodName, object value)
-		{
-			SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-		}
-
-		public void SendMessage(string methodName, SendMessageOptions options)
-		{
-			SendMessage(methodName, null, options);
-		}
-
-		// Calls the method on every MonoBehaviour of this object (messages are not sent to inactive objects).
-		public void SendMessage(string methodName, object value, SendMessageOptions options)
-		{
-			if (!activeInHierarchy || destroyed)
-				return;
-			bool received = false;
-			foreach (Component c in components.ToArray())
-			{
-				if (!(c is MonoBehaviour mb) || c.destroyed)
-					continue;
-				MethodInfo m = Messages.FindWithArgument(c.GetType(), methodName, value);
-				if (m == null)
-					continue;
-				received = true;
-				Messages.Call(mb, m, m.GetParameters().Length == 1 ? new object[] { value } : null);
-			}
-			if (!received && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
 	}
 }

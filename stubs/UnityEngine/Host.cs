@@ -15,10 +15,6 @@ namespace UnityEngine
 
 		public static bool quitRequested { get; internal set; }
 
-		// Exceptions thrown by message calls, logged and swallowed as Unity does.
-		public static int exceptionCount { get; private set; }
-		public static Exception lastException { get; private set; }
-
 		sealed class PendingInvoke
 		{
 			internal MonoBehaviour owner;
@@ -61,10 +57,8 @@ namespace UnityEngine
 			if (!running)
 				Start();
 			Time.frameCount++;
-			Time.unscaledDeltaTime = frameLength;
 			// Summed in double from the decimal values written (0.02, not 0.0199999996), so times stay round.
 			double step = (double)(decimal)frameLength;
-			Time.realTimeField += step;
 			Time.deltaTimeField = frameLength * Time.timeScale;
 			Time.timeField += step * (double)(decimal)Time.timeScale;
 
@@ -97,32 +91,8 @@ namespace UnityEngine
 				Frame();
 		}
 
-		// For tests: an empty scene, no assets, the clock at 0.
-		public static void Reset()
-		{
-			foreach (GameObject go in GameObject.all)
-			{
-				go.destroyed = true;
-				foreach (Component c in go.components)
-					c.destroyed = true;
-			}
-			GameObject.all.Clear();
-			Resources.Clear();
-			invokes.Clear();
-			coroutines.Clear();
-			destroys.Clear();
-			Input.Reset();
-			Time.Reset();
-			running = false;
-			quitRequested = false;
-			exceptionCount = 0;
-			lastException = null;
-		}
-
 		internal static void LogException(Exception e)
 		{
-			exceptionCount++;
-			lastException = e;
 			Console.Error.WriteLine(e);
 		}
 
@@ -170,16 +140,6 @@ namespace UnityEngine
 		internal static void AddInvoke(MonoBehaviour owner, string method, float time)
 		{
 			invokes.Add(new PendingInvoke { owner = owner, method = method, due = Time.time + time });
-		}
-
-		internal static void CancelInvokes(MonoBehaviour owner, string method)
-		{
-			invokes.RemoveAll(i => ReferenceEquals(i.owner, owner) && (method == null || i.method == method));
-		}
-
-		internal static bool HasInvoke(MonoBehaviour owner, string method)
-		{
-			return invokes.Exists(i => ReferenceEquals(i.owner, owner) && (method == null || i.method == method));
 		}
 
 		static void RunInvokes()

@@ -9,11 +9,6 @@ namespace UnityEngine
 
 		public static Vector3 mousePosition { get; private set; }
 
-		public static int touchCount
-		{
-			get { return held ? 1 : 0; }
-		}
-
 		public static bool GetMouseButton(int button) { return button == 0 && held; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && down; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && up; }
@@ -38,12 +33,6 @@ namespace UnityEngine
 		{
 			down = false;
 			up = false;
-		}
-
-		internal static void Reset()
-		{
-			held = down = up = false;
-			mousePosition = Vector3.zero;
 		}
 	}
 }

@@ -31,11 +31,6 @@ namespace UnityEngine
 			return !(a == b);
 		}
 
-		public static implicit operator bool(Object o)
-		{
-			return !(o is null) && !o.destroyed;
-		}
-
 		public override bool Equals(object other)
 		{
 			if (other == null)
@@ -146,7 +141,6 @@ namespace UnityEngine
 				GameObject ng = new GameObject(og.name);
 				ng.activeSelfField = og.activeSelfField;
 				ng.layer = og.layer;
-				ng.tag = og.tag;
 				ng.transform.localPosition = og.transform.localPosition;
 				ng.transform.localRotation = og.transform.localRotation;
 				ng.transform.localScale = og.transform.localScale;

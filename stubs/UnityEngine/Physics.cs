@@ -12,32 +12,23 @@ namespace UnityEngine
 	public struct Ray
 	{
 		public Vector3 origin;
-		public Vector3 direction;
 
-		public Ray(Vector3 origin, Vector3 direction)
+		public Ray(Vector3 origin)
 		{
 			this.origin = origin;
-			this.direction = direction.normalized;
 		}
 	}
 
 	public struct RaycastHit
 	{
 		public Collider collider;
-		public Vector3 point;
-		public float distance;
-
-		public Transform transform
-		{
-			get { return collider?.transform; }
-		}
 	}
 
 	public class Camera : Behaviour
 	{
 		public Ray ScreenPointToRay(Vector3 screenPos)
 		{
-			return new Ray(screenPos, transform.forward);
+			return new Ray(screenPos);
 		}
 	}
 
@@ -47,17 +38,8 @@ namespace UnityEngine
 		public Vector3 size = Vector3.one;
 	}
 
-	public class BoxCollider : Collider
-	{
-	}
-
 	public static class Physics
 	{
-		public static bool Raycast(Ray ray, out RaycastHit hit)
-		{
-			return Raycast(ray, out hit, float.PositiveInfinity);
-		}
-
 		// The first enabled collider, on an active scene object, whose box (x and y, size / 2 about
 		// its position) holds the ray's origin; maxDistance is not used.
 		public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance)
@@ -75,8 +57,6 @@ namespace UnityEngine
 					if (Mathf.Abs(p.x - ray.origin.x) <= col.size.x / 2f && Mathf.Abs(p.y - ray.origin.y) <= col.size.y / 2f)
 					{
 						hit.collider = col;
-						hit.point = new Vector3(ray.origin.x, ray.origin.y, p.z);
-						hit.distance = Vector3.Distance(ray.origin, hit.point);
 						return true;
 					}
 				}

@@ -5,17 +5,6 @@ namespace UnityEngine
 {
 	public class Texture : Object
 	{
-		public int width;
-		public int height;
-	}
-
-	public class Texture2D : Texture
-	{
-		public Texture2D(int width, int height)
-		{
-			this.width = width;
-			this.height = height;
-		}
 	}
 
 	public class Material : Object
@@ -50,7 +39,6 @@ namespace UnityEngine
 		}
 
 		public void SetFloat(string property, float value) { floats[property] = value; }
-		public float GetFloat(string property) { return floats.TryGetValue(property, out float v) ? v : 0f; }
 		public void SetColor(string property, Color value) { colors[property] = value; }
 		public Color GetColor(string property) { return colors.TryGetValue(property, out Color v) ? v : new Color(0f, 0f, 0f, 0f); }
 		public void SetTexture(string property, Texture value) { textures[property] = value; }
@@ -59,36 +47,12 @@ namespace UnityEngine
 
 	public class Renderer : Component
 	{
-		public bool enabled = true;
 		Material[] materialsField = new Material[0];
 
 		public Material[] materials
 		{
 			get { return materialsField; }
 			set { materialsField = value ?? new Material[0]; }
-		}
-
-		public Material material
-		{
-			get { return materialsField.Length > 0 ? materialsField[0] : null; }
-			set
-			{
-				if (materialsField.Length == 0)
-					materialsField = new Material[1];
-				materialsField[0] = value;
-			}
-		}
-
-		public Material[] sharedMaterials
-		{
-			get { return materials; }
-			set { materials = value; }
-		}
-
-		public Material sharedMaterial
-		{
-			get { return material; }
-			set { material = value; }
 		}
 	}
 

@@ -21,15 +21,5 @@ namespace UnityEngine
 				return found;
 			return new Texture { name = name };
 		}
-
-		public static T Load<T>(string name) where T : Object
-		{
-			return Load(name) as T;
-		}
-
-		public static void Clear()
-		{
-			assets.Clear();
-		}
 	}
 }

@@ -4,7 +4,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		internal static double timeField;
-		internal static double realTimeField;
 		internal static float deltaTimeField;
 		internal static bool inFixedStep;
 
@@ -22,23 +21,6 @@ namespace UnityEngine
 			get { return inFixedStep ? fixedDeltaTime : deltaTimeField; }
 		}
 
-		public static float unscaledDeltaTime { get; internal set; }
 		public static int frameCount { get; internal set; }
-		public static float realtimeSinceStartup
-		{
-			get { return (float)realTimeField; }
-		}
-
-		internal static void Reset()
-		{
-			timeField = 0.0;
-			deltaTimeField = 0f;
-			inFixedStep = false;
-			fixedDeltaTime = 0.02f;
-			timeScale = 1f;
-			unscaledDeltaTime = 0f;
-			frameCount = 0;
-			realTimeField = 0.0;
-		}
 	}
 }

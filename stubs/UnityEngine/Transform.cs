@@ -4,12 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum Space
-	{
-		World,
-		Self
-	}
-
 	public class Transform : Component, IEnumerable
 	{
 		internal Transform parentField;
@@ -27,47 +21,17 @@ namespace UnityEngine
 		public Transform parent
 		{
 			get { return parentField; }
-			set { SetParent(value, false); }
-		}
-
-		public void SetParent(Transform p)
-		{
-			SetParent(p, false);
-		}
-
-		public void SetParent(Transform p, bool worldPositionStays)
-		{
-			if (ReferenceEquals(p, parentField))
-				return;
-			Vector3 pos = position;
-			Quaternion rot = rotation;
-			if (!(parentField is null))
-				parentField.children.Remove(this);
-			parentField = p;
-			if (!(p is null))
-				p.children.Add(this);
-			if (worldPositionStays)
+			set
 			{
-				position = pos;
-				rotation = rot;
+				if (ReferenceEquals(value, parentField))
+					return;
+				if (!(parentField is null))
+					parentField.children.Remove(this);
+				parentField = value;
+				if (!(value is null))
+					value.children.Add(this);
+				GameObject.RefreshTree(go);
 			}
-			GameObject.RefreshTree(go);
-		}
-
-		public Transform root
-		{
-			get
-			{
-				Transform t = this;
-				while (!(t.parentField is null))
-					t = t.parentField;
-				return t;
-			}
-		}
-
-		public int childCount
-		{
-			get { return children.Count; }
 		}
 
 		public Transform GetChild(int index)
@@ -136,40 +100,14 @@ namespace UnityEngine
 			set { localRotation = parentField is null ? value : Quaternion.Inverse(parentField.rotation) * value; }
 		}
 
-		public Vector3 lossyScale
-		{
-			get { return parentField is null ? localScale : Vector3.Scale(parentField.lossyScale, localScale); }
-		}
-
-		public Vector3 eulerAngles
-		{
-			get { return rotation.eulerAngles; }
-			set { rotation = Quaternion.Euler(value); }
-		}
-
 		public Vector3 forward
 		{
 			get { return rotation * Vector3.forward; }
 		}
 
-		public Vector3 up
-		{
-			get { return rotation * Vector3.up; }
-		}
-
-		public Vector3 right
-		{
-			get { return rotation * Vector3.right; }
-		}
-
 		public void Rotate(float x, float y, float z)
 		{
 			localRotation = localRotation * Quaternion.Euler(x, y, z);
-		}
-
-		public void Rotate(Vector3 eulers)
-		{
-			Rotate(eulers.x, eulers.y, eulers.z);
 		}
 
 		public void Rotate(Vector3 axis, float angle)
