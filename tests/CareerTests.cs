@@ -10,12 +10,7 @@ namespace Tests
 		{
 			InProcess.Start();
 			GameState.IsMember = false;
-			Vehicle car = Vehicle.Vehicles[0];
-			car.isOwned = true;
-			car.Save();
-			GameState.CurrentVehicle = car;
-			GameState.EngineState = 20;
-			GameState.TireState = 20;
+			InProcess.OwnCar();
 			GameState.CareerProgress = 1;
 			GameState.AddXP(-GameState.XP);
 			foreach (string sponsor in new string[] { "YellowBullet.com", "BangShift.com", "RaceIQ.com" })

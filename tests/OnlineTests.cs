@@ -21,10 +21,7 @@ namespace Tests
 			PhotonNetwork.Reset();
 			GameState.IsMember = false;
 			GameState.RacerName = "Speedy";
-			Vehicle car = Vehicle.Vehicles[0];
-			car.isOwned = true;
-			car.Save();
-			GameState.CurrentVehicle = car;
+			Vehicle car = InProcess.OwnCar();
 			dial = car.dialIn;
 			xp = GameState.XP;
 			InProcess.Play("tap UIController.HideMessage", "tap UIController.ExitGame");

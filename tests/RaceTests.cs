@@ -23,12 +23,7 @@ namespace Tests
 			xp = GameState.XP;
 			raceCount = GameState.RaceCount;
 			GameState.IsMember = false;
-			Vehicle car = Vehicle.Vehicles[0];
-			car.isOwned = true;
-			car.Save();
-			GameState.CurrentVehicle = car;
-			GameState.EngineState = 20;
-			GameState.TireState = 20;
+			InProcess.OwnCar();
 			InProcess.Play("release", "tap UIController.ExitGame", "tap UIController.HideMessage", "tap UIController.ShowScreen Race", "tap RaceScreen.ShowScreen Tune", "tap RaceScreen.SetLeftLane", "tap RaceScreen.SetTreeFull");
 		}
 

@@ -58,6 +58,20 @@ namespace Tests
 			Example.Program.Start();
 		}
 
+		/// <summary>
+		/// The first car, owned and current, in full health.
+		/// </summary>
+		public static Vehicle OwnCar()
+		{
+			Vehicle car = Vehicle.Vehicles[0];
+			car.isOwned = true;
+			car.Save();
+			GameState.CurrentVehicle = car;
+			GameState.EngineState = 20;
+			GameState.TireState = 20;
+			return car;
+		}
+
 		public static void SetBalances(long cash, int gold)
 		{
 			GameState.AddCash(cash - GameState.Cash);
