@@ -192,7 +192,7 @@ namespace Example
 				string item = null;
 				for (Transform t = widget.transform; t != null; t = t.parent)
 				{
-					if (t.GetComponent<IListItem>() != null || t.GetComponent<RaceLine>() != null || t.GetComponent<MultiplayerRaceLine>() != null)
+					if (t.GetComponent<IListItem>() != null)
 						item = t.name;
 				}
 				if (item == null)

@@ -226,14 +226,16 @@ namespace Example
 			Label("completedText", panel.completed).text = "Completed";
 
 			raceScreen.joinArea = quick.transform;
-			raceScreen.raceLine = Child("QuickRaceLine", race, false);
+			raceScreen.raceLine = Child("Race", race, false);
 			Fill(raceScreen.raceLine.AddComponent<RaceLine>());
-			race.gameObject.AddComponent<QuickRaceList>().raceScreen = raceScreen;
+			QuickRaceList quickRaces = race.gameObject.AddComponent<QuickRaceList>();
+			quickRaces.raceScreen = raceScreen;
+			quickRaces.list = quick.AddComponent<ItemList>();
 			MultiplayerScreen lobby = multiplayer.AddComponent<MultiplayerScreen>();
 			lobby.main = Child("main", multiplayer.transform);
 			Fill(lobby);
 			raceScreen.multiplayerScreen = lobby;
-			GameObject lobbyLine = Child("LobbyLine", race, false);
+			GameObject lobbyLine = Child("Lobby", race, false);
 			Fill(lobbyLine.AddComponent<MultiplayerRaceLine>());
 			GameObject[] lobbies = { lobby.headsupLobby, lobby.grudgeLobby, lobby.bracketLobby, lobby.index1050Lobby, lobby.index890Lobby, lobby.index590Lobby };
 			MultiplayerRaceType[] types = { MultiplayerRaceType.HEADS_UP, MultiplayerRaceType.GRUDGE, MultiplayerRaceType.BRACKET, MultiplayerRaceType.INDEX1050, MultiplayerRaceType.INDEX890, MultiplayerRaceType.INDEX590 };
@@ -243,6 +245,7 @@ namespace Example
 				LobbyList list = lobbies[i].AddComponent<LobbyList>();
 				list.multiplayerScreen = lobby;
 				list.type = types[i];
+				list.list = lobbies[i].AddComponent<ItemList>();
 				list.linePrefab = lobbyLine;
 			}
 

@@ -8,9 +8,8 @@ public class LobbyList : MonoBehaviour
 {
 	public MultiplayerScreen multiplayerScreen;
 	public MultiplayerRaceType type;
+	public ItemList list;
 	public GameObject linePrefab;
-
-	GameObject[] lines = new GameObject[0];
 
 	void Awake()
 	{
@@ -25,19 +24,12 @@ public class LobbyList : MonoBehaviour
 
 	void Show()
 	{
-		foreach (GameObject line in lines)
-			Destroy(line);
-		lines = new GameObject[0];
+		MultiplayerRace[] races = new MultiplayerRace[0];
 		foreach (MultiplayerRace race in GameState.MultiplayerRaces)
 		{
-			if (race.multiplayerRaceType != type || !string.IsNullOrEmpty(race.password))
-				continue;
-			GameObject line = (GameObject)Instantiate(linePrefab);
-			line.name = race.opponentName;
-			line.transform.parent = transform;
-			line.SetActive(true);
-			line.GetComponent<MultiplayerRaceLine>().Populate(race);
-			lines = Utility.AddToGameObjectArray(line, lines);
+			if (race.multiplayerRaceType == type && string.IsNullOrEmpty(race.password))
+				races = Utility.AddToMultiplayerRaceArray(race, races);
 		}
+		list.Instantiate(linePrefab, races);
 	}
 }

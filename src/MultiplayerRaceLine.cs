@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 
-public class MultiplayerRaceLine : MonoBehaviour
+public class MultiplayerRaceLine : MonoBehaviour, IListItem
 {
 	public UILabel name;
 	public UILabel comboDetails;
@@ -11,6 +11,15 @@ public class MultiplayerRaceLine : MonoBehaviour
 	public GameObject membershipIcon;
 	public Race race;
 	public UILabel treeType;
+	public void SetData(object dataObject)
+	{
+		Populate((Race)dataObject);
+	}
+
+	public void IsActive()
+	{
+	}
+
 	public void Populate(Race race)
 	{
 		this.race = race;

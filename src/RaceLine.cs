@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class RaceLine : MonoBehaviour {
+public class RaceLine : MonoBehaviour, IListItem {
 	
 	public Race race;
 
@@ -9,6 +9,15 @@ public class RaceLine : MonoBehaviour {
 	public UILabel wager;
 	public UILabel type;
 	public UILabel dial;
+	
+	public void SetData (object dataObject)
+	{
+		SetData((Race)dataObject);
+	}
+	
+	public void IsActive ()
+	{
+	}
 	
 	// Set Data
 	public void SetData (Race race)

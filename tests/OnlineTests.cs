@@ -120,7 +120,7 @@ namespace Tests
 			Assert.Contains("[Photon] connect", shown);
 			Assert.Contains("headsupCount: 1 races", shown);
 			Assert.Contains("bracketCount: -- races", shown);
-			Assert.Contains("[Rival] name: Rival | comboDetails: Tier: 3, Stage: 2 | dial: N/A | wager: $500 | treeType: Full Tree", shown);
+			Assert.Contains("name: Rival | comboDetails: Tier: 3, Stage: 2 | dial: N/A | wager: $500 | treeType: Full Tree", shown);
 		}
 
 		[Fact]
@@ -146,7 +146,7 @@ namespace Tests
 		public void JoiningFromTheLobbyRacesTheOtherPlayerAndPaysTheWagerToTheWinner()
 		{
 			List("Rival", MultiplayerRaceType.HEADS_UP, 500);
-			string joined = Play(Lobby, "tap MultiplayerRaceLine.StartRace @Rival", "wait 0.1");
+			string joined = Play(Lobby, "tap MultiplayerRaceLine.StartRace @Lobby 1", "wait 0.1");
 			Assert.Contains("[Photon] join room room-Rival", joined);
 			Assert.Equal(4500, GameState.Cash);
 			string end = RaceAgainst(Slip(0.3f, 40f));
@@ -162,7 +162,7 @@ namespace Tests
 		public void TheirTimeslipCrossesIntactAndOursIsSentAsShownAndALossKeepsTheWager()
 		{
 			List("Rival", MultiplayerRaceType.HEADS_UP, 500);
-			Play(Lobby, "tap MultiplayerRaceLine.StartRace @Rival");
+			Play(Lobby, "tap MultiplayerRaceLine.StartRace @Lobby 1");
 			string end = RaceAgainst(Slip(0.125f, 3.5f));
 			Assert.Contains("wonLost: You lost!", end);
 			Assert.Contains("payout: -$500", end);
@@ -195,7 +195,7 @@ namespace Tests
 			List("Rival", MultiplayerRaceType.HEADS_UP, 500);
 			List("Hidden", MultiplayerRaceType.HEADS_UP, 500, "424242");
 			InProcess.SetBalances(50, 0);
-			foreach (string way in new string[] { "tap MultiplayerRaceLine.StartRace @Rival", "tap UIController.EnterPIN\n" + Keys("424242"), "tap MultiplayerScreen.HostRace HEADS_UP\ntap HostScreen.NextWager\ntap HostScreen.Host" })
+			foreach (string way in new string[] { "tap MultiplayerRaceLine.StartRace @Lobby 1", "tap UIController.EnterPIN\n" + Keys("424242"), "tap MultiplayerScreen.HostRace HEADS_UP\ntap HostScreen.NextWager\ntap HostScreen.Host" })
 			{
 				string shown = Play(Lobby, way, "screen");
 				Assert.Contains("Screens: BuyCoins", shown);
@@ -232,15 +232,15 @@ namespace Tests
 			string shown = Play(Lobby, "screen", "tap MultiplayerScreen.ShowBracketLobby", "screen");
 			Assert.Contains("headsupCount: 1 races", shown);
 			Assert.Contains("bracketCount: 1 races", shown);
-			Assert.DoesNotContain("[Hidden]", shown);
+			Assert.DoesNotContain("name: Hidden", shown);
 			string bracket = shown.Substring(shown.IndexOf("ShowBracketLobby"));
-			Assert.Contains("[Brax] name: Brax | comboDetails: Tier: 3, Stage: 2 | dial: 12.50 | wager: $250", bracket);
-			Assert.DoesNotContain("[Rival]", bracket);
-			Assert.Contains("[Rival] name: Rival", shown.Substring(0, shown.IndexOf("ShowBracketLobby")));
-			string after = Play("tap MultiplayerScreen.ShowHeadsupLobby", "tap MultiplayerRaceLine.StartRace @Rival", "tap UIController.ExitGame", Lobby, "screen");
+			Assert.Contains("name: Brax | comboDetails: Tier: 3, Stage: 2 | dial: 12.50 | wager: $250", bracket);
+			Assert.DoesNotContain("name: Rival", bracket);
+			Assert.Contains("name: Rival", shown.Substring(0, shown.IndexOf("ShowBracketLobby")));
+			string after = Play("tap MultiplayerScreen.ShowHeadsupLobby", "tap MultiplayerRaceLine.StartRace @Lobby 1", "tap UIController.ExitGame", Lobby, "screen");
 			Assert.Contains("join room room-Rival", after);
 			Assert.Contains("headsupCount: -- races", after);
-			Assert.DoesNotContain("[Rival]", after);
+			Assert.DoesNotContain("name: Rival", after);
 		}
 
 		[Fact]
@@ -255,7 +255,7 @@ namespace Tests
 				Assert.DoesNotContain("dialIn: ", shown);
 			}
 			List("Indy", MultiplayerRaceType.INDEX890, 0);
-			string joined = Play(Lobby, "tap MultiplayerScreen.Show890Lobby", "tap MultiplayerRaceLine.StartRace @Indy", "screen");
+			string joined = Play(Lobby, "tap MultiplayerScreen.Show890Lobby", "tap MultiplayerRaceLine.StartRace @Lobby 1", "screen");
 			Assert.Contains("join room room-Indy", joined);
 			Assert.Contains("ReceiveDialIn(8.9)", joined);
 			Assert.DoesNotContain("dialIn: ", joined);
