@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using ExitGames.Client.Photon;
@@ -46,18 +45,7 @@ namespace Tests
 		// Runs input lines in this process (several to a string, by line), with the stand-ins' prints.
 		static string Play(params string[] lines)
 		{
-			TextWriter console = Console.Out;
-			StringWriter printed = new StringWriter();
-			Console.SetOut(printed);
-			try
-			{
-				string output = InProcess.Play(string.Join("\n", lines).Split('\n'));
-				return printed + output;
-			}
-			finally
-			{
-				Console.SetOut(console);
-			}
+			return InProcess.Play(string.Join("\n", lines).Split('\n'));
 		}
 
 		// The other side, in their lane (the host's 0 by default): their car, their vehicle, their staging and their finished run.
@@ -69,18 +57,7 @@ namespace Tests
 			PhotonNetwork.DeliverRPC(view, "ReceiveBaseDelay", 1f);
 			PhotonNetwork.DeliverRPC(view, "ReceiveUpdate", (int)TreeStatus.STAGED, (int)RunStage.STAGED, new Timeslip().Serialize(), lane);
 			PhotonNetwork.DeliverRPC(view, "ReceiveRunComplete", lane, theirs.Serialize());
-			TextWriter console = Console.Out;
-			StringWriter printed = new StringWriter();
-			Console.SetOut(printed);
-			try
-			{
-				InProcess.Drive();
-			}
-			finally
-			{
-				Console.SetOut(console);
-			}
-			return printed + Play("screen");
+			return InProcess.Drive() + Play("screen");
 		}
 
 		static string Keys(string pin)

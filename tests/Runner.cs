@@ -79,13 +79,31 @@ namespace Tests
 		}
 
 		/// <summary>
-		/// Runs input lines of the start in this process and returns what they print.
+		/// Runs input lines of the start in this process and returns what they print, the
+		/// stand-ins' lines among them.
 		/// </summary>
 		public static string Play(params string[] lines)
 		{
+			return Printed(output =>
+			{
+				foreach (string line in lines)
+					Example.Program.Run(line, output);
+			});
+		}
+
+		static string Printed(Action<TextWriter> run)
+		{
+			TextWriter console = Console.Out;
 			StringWriter output = new StringWriter();
-			foreach (string line in lines)
-				Example.Program.Run(line, output);
+			Console.SetOut(output);
+			try
+			{
+				run(output);
+			}
+			finally
+			{
+				Console.SetOut(console);
+			}
 			return output.ToString();
 		}
 
@@ -96,7 +114,11 @@ namespace Tests
 		/// </summary>
 		public static string Drive(bool early = false)
 		{
-			StringWriter output = new StringWriter();
+			return Printed(output => Drive(early, output));
+		}
+
+		static void Drive(bool early, TextWriter output)
+		{
 			RaceTiming timing = Example.Scene.timing;
 			UITree tree = UnityEngine.Object.FindObjectOfType<UITree>();
 			bool launched = false;
@@ -122,7 +144,6 @@ namespace Tests
 			}
 			Example.Program.Run("release", output);
 			Example.Program.Run("wait 4", output);
-			return output.ToString();
 		}
 	}
 }

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -24,24 +23,6 @@ namespace Tests
 			GameState.RaceCount = 0;
 			DataStore.SetInt("TwistedAd", 0);
 			InProcess.Play("tap EnterPINScreen.Cancel", "tap UIController.HideTwistedAd", "tap UIController.HideMessage", "tap UIController.ShowScreen Main");
-		}
-
-		// Input lines in this process, with what the stand-ins print in between.
-		static string Play(params string[] lines)
-		{
-			TextWriter console = Console.Out;
-			StringWriter output = new StringWriter();
-			Console.SetOut(output);
-			try
-			{
-				foreach (string line in lines)
-					Example.Program.Run(line, output);
-			}
-			finally
-			{
-				Console.SetOut(console);
-			}
-			return output.ToString();
 		}
 
 		[Fact]
@@ -89,7 +70,7 @@ namespace Tests
 			Assert.True(GameState.EnableAds);
 
 			GameState.IsMember = true;
-			string output = Play("tap UIController.RestorePurchases", "screen");
+			string output = InProcess.Play("tap UIController.RestorePurchases", "screen");
 			Assert.Contains("You're already a member!", output);
 			Assert.DoesNotContain("[Unibill]", output);
 		}
@@ -116,7 +97,7 @@ namespace Tests
 			Assert.Contains("pin: 1.2345" + Environment.NewLine, output);
 			Assert.Contains("pin: 1.234" + Environment.NewLine, output);
 
-			output = Play("tap EnterPINScreen.Cancel", "tap UIController.EnterPIN", "screen", "tap EnterPINScreen.Entry7", "tap EnterPINScreen.Done", "wait 1", "screen");
+			output = InProcess.Play("tap EnterPINScreen.Cancel", "tap UIController.EnterPIN", "screen", "tap EnterPINScreen.Entry7", "tap EnterPINScreen.Done", "wait 1", "screen");
 			Assert.DoesNotContain("pin: 1.234", output);
 			Assert.DoesNotContain("[Code server]", output);
 			Assert.Contains("Race not found!", output);
@@ -143,12 +124,12 @@ namespace Tests
 		public void AFailedVideoGrantsNothingAndAdsOffAskNoInterstitial()
 		{
 			InProcess.SetBalances(500, 70);
-			string output = Play("tap UIController.ShowScreen RaceOver", "tap DisplayResults.WatchVideo", "screen");
+			string output = InProcess.Play("tap UIController.ShowScreen RaceOver", "tap DisplayResults.WatchVideo", "screen");
 			Assert.Contains("No gold earned. Video failed or skipped.", output);
 			Assert.Contains("Gold: 70" + Environment.NewLine, output);
 
 			GameState.EnableAds = false;
-			output = Play("tap UIController.ShowScreen Main", "tap UIController.ShowScreen RaceOver", "tap UIController.ShowScreen Main", "tap UIController.ShowScreen RaceOver");
+			output = InProcess.Play("tap UIController.ShowScreen Main", "tap UIController.ShowScreen RaceOver", "tap UIController.ShowScreen Main", "tap UIController.ShowScreen RaceOver");
 			Assert.DoesNotContain("[Ads]", output);
 		}
 
@@ -187,9 +168,9 @@ namespace Tests
 			Vehicle.Vehicles[0].Save();
 			GameState.CurrentVehicle = Vehicle.Vehicles[0];
 			GameState.RaceCount = 10;
-			Assert.DoesNotContain("[Rate me]", Play("tap UIController.ShowScreen Race"));
+			Assert.DoesNotContain("[Rate me]", InProcess.Play("tap UIController.ShowScreen Race"));
 			GameState.RaceCount = 11;
-			Assert.Contains("[Rate me] Be nice!", Play("tap UIController.ShowScreen Main", "tap UIController.ShowScreen Race"));
+			Assert.Contains("[Rate me] Be nice!", InProcess.Play("tap UIController.ShowScreen Main", "tap UIController.ShowScreen Race"));
 
 			GameState.EnableAds = false;
 			string offer = "Try our other game!";
@@ -200,11 +181,11 @@ namespace Tests
 			for (int i = 0; i < counts.Length; i++)
 			{
 				GameState.RaceCount = counts[i];
-				Assert.Equal(shown[i], Play(results).Contains(offer));
+				Assert.Equal(shown[i], InProcess.Play(results).Contains(offer));
 				if (answers[i] != null)
-					Assert.DoesNotContain(offer, Play(answers[i], "screen"));
+					Assert.DoesNotContain(offer, InProcess.Play(answers[i], "screen"));
 			}
-			Assert.Contains("[Application] OpenURL https://play.google.com/store/apps/details?id=com.rendavo.twisted", Play("tap UIController.DownloadTwisted"));
+			Assert.Contains("[Application] OpenURL https://play.google.com/store/apps/details?id=com.rendavo.twisted", InProcess.Play("tap UIController.DownloadTwisted"));
 		}
 	}
 }
