@@ -40,7 +40,7 @@ namespace Example
 		}
 
 		/// <summary>
-		/// One line of input: tap, press, release, type, slide, wait or screen; see the README.
+		/// One line of input: tap, press, release, swipe, type, slide, wait or screen; see the README.
 		/// </summary>
 		public static void Run(string line, TextWriter output)
 		{
@@ -65,6 +65,9 @@ namespace Example
 					case "release":
 						Input.Release();
 						Host.Frame();
+						break;
+					case "swipe":
+						Swipe(rest);
 						break;
 					case "type":
 						Type(rest);
@@ -148,6 +151,20 @@ namespace Example
 			if (control == null)
 				throw new ArgumentException("No touch control on screen named " + name);
 			return control.gameObject;
+		}
+
+		/// <summary>
+		/// "left" or "right": a finger drawn across the middle of the screen.
+		/// </summary>
+		static void Swipe(string direction)
+		{
+			if (direction != "left" && direction != "right")
+				throw new ArgumentException("Swipe needs left or right: " + direction);
+			float end = direction == "left" ? 200f : 800f;
+			Input.Press(new Vector3(1000f - end, 500f, 0f));
+			Host.Frame();
+			Input.Release(new Vector3(end, 500f, 0f));
+			Host.Frame();
 		}
 
 		/// <summary>

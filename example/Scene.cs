@@ -92,7 +92,7 @@ namespace Example
 
 			ui.noCar = Child("noCar", uiRoot.transform, false);
 			Label("noCarText", ui.noCar).text = "You have no car yet. Visit the garage (HideNoCar) to buy one.";
-			ui.tutorialNag = Child("tutorialNag", uiRoot.transform, false);
+			ui.tutorialNag = Child("tutorialNag", Screen("Main"), false);
 			Label("tutorialNagText", ui.tutorialNag).text = "Take the tutorial? TutorialNow / TutorialLater / TutorialNever";
 			ui.messageScreen = Child("messageScreen", uiRoot.transform, false);
 			ui.messageLabel = Label("messageLabel", ui.messageScreen);
@@ -190,6 +190,8 @@ namespace Example
 			DisplayResults results = raceOver.gameObject.AddComponent<DisplayResults>();
 			results.timing = timing;
 			ui.displayResultsScript = results;
+			results.sponsorWindow = Child("sponsorWindow", raceOver);
+			results.sponsorText = Label("sponsorText", results.sponsorWindow);
 			foreach (string field in new string[] { "dialIn", "rt", "sixty", "sixSixtyET", "sixSixtyMPH", "quarterET", "quarterMPH", "overUnder" })
 				typeof(DisplayResults).GetField(field).SetValue(results, new UILabel[] { Label(field + " you", raceOver.gameObject), Label(field + " them", raceOver.gameObject) });
 			Fill(results);

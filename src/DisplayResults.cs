@@ -166,7 +166,7 @@ public class DisplayResults : MonoBehaviour {
 	}
 	
 	public void StartTuning() {
-		UIController.Instance.StartRace(myLane, false);
+		UIController.Instance.StartRace(RaceTiming.Instance.playerLaneIndex, false);
 	}
 		
 	public void PostScreenshot() {

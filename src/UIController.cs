@@ -1203,7 +1203,10 @@ public class UIController : MonoBehaviour
         {
             if (Mathf.Abs(distance.x) > swipeThreshold)
             {
-
+                if (distance.x > 0)
+                    NextVehicle();
+                else
+                    PreviousVehicle();
             }
         }
     }

@@ -59,7 +59,7 @@ namespace Tests
 				string end = first.Substring(first.LastIndexOf("> screen"));
 				Assert.Contains("Screens: Main", end);
 				Assert.Contains("XP: 20", end);
-				Assert.DoesNotContain("Take the tutorial?", end);
+				Assert.DoesNotContain("Take the tutorial?", first);
 				Assert.DoesNotContain("Take the tutorial?", game.Play("screen"));
 			}
 		}
@@ -208,6 +208,7 @@ namespace Tests
 			InProcess.SetBalances(5000, 0);
 			string sponsored = Race(24, true);
 			Assert.Contains("YellowBullet.com will now pay you a bonus of $100 for each race win!", sponsored);
+			Assert.DoesNotContain("will now pay you", InProcess.Play("tap DisplayResults.CloseSponsorWindow", "screen"));
 			int cash = Cash(sponsored);
 			string later = Race(18, true);
 			Assert.Contains("sponsorBonus: $100", later);

@@ -42,6 +42,17 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ASwipeInTheGarageMovesBetweenCarsAsItsButtonsDoAndElsewhereNothing()
+		{
+			using (Runner game = new Runner())
+			{
+				string[] s = Screens(game.Play(Lines("swipe left", Start, "swipe left", "screen", "swipe right", "swipe right", "screen")));
+				Assert.Contains("vehicleCostCash: $75,000", s[1]);
+				Assert.Contains("vehicleCostCash: $19,000", s[2]);
+			}
+		}
+
+		[Fact]
 		public void ACarIsBoughtWithCashOrItsShortfallOpensBuyGold()
 		{
 			using (Runner game = new Runner())

@@ -53,7 +53,7 @@ namespace Tests
 			{
 				string output = game.Play(Lines(BuyCar, "tap RaceScreen.ShowScreen Tune", "tap RaceScreen.SetRightLane", "tap RaceScreen.SetTreePro", "tap RaceScreen.SetLocationStreet",
 					"tap RaceScreen.StartTuningRace", "screen", "tap UIController.HideMessage", "wait 16", "screen", "press LaunchControl", ShiftUp, ShiftUp, ShiftUp, ShiftUp, ShiftUp, "wait 20", "screen",
-					"tap DisplayResults.RetryRace", "screen"));
+					"release", "tap DisplayResults.RetryRace", "screen", "tap UIController.HideMessage", "wait 16", "screen"));
 				string[] screens = output.Split("> screen");
 				Assert.Contains("This is a Pro Tree race", screens[1]);
 				Assert.Matches("location: (City Center|Warehouse District)", screens[1]);
@@ -69,6 +69,7 @@ namespace Tests
 				Assert.Contains("Screens: Play", screens[4]);
 				Assert.Contains("This is a Pro Tree race", screens[4]);
 				Assert.Matches("location: (City Center|Warehouse District)", screens[4]);
+				Assert.Contains("Right lane: green", screens[5]);
 			}
 		}
 

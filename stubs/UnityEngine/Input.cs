@@ -29,6 +29,13 @@ namespace UnityEngine
 			held = false;
 		}
 
+		// The host releases at another screen position, as a finger lifts at the end of a swipe.
+		public static void Release(Vector3 screenPosition)
+		{
+			mousePosition = screenPosition;
+			Release();
+		}
+
 		internal static void EndFrame()
 		{
 			down = false;
