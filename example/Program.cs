@@ -9,8 +9,8 @@ using UnityEngine;
 namespace Example
 {
 	/// <summary>
-	/// The start: builds the scene, runs the host loop and plays the part of the screen and the
-	/// player's finger through lines read from standard input.
+	/// The start: builds the scene, runs the host loop and plays the part of the screen, the
+	/// player's finger and the other player online through lines read from standard input.
 	/// </summary>
 	public static class Program
 	{
@@ -40,7 +40,7 @@ namespace Example
 		}
 
 		/// <summary>
-		/// One line of input: tap, press, release, swipe, type, slide, wait or screen; see the README.
+		/// One line of input: tap, press, release, swipe, type, slide, rival, wait or screen; see the README.
 		/// </summary>
 		public static void Run(string line, TextWriter output)
 		{
@@ -64,6 +64,10 @@ namespace Example
 						break;
 					case "release":
 						Input.Release();
+						Host.Frame();
+						break;
+					case "rival":
+						Rival.Play(rest);
 						Host.Frame();
 						break;
 					case "swipe":

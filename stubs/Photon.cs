@@ -1,6 +1,7 @@
 // Stand-in for Photon PUN, the online-race network. The game server is not rebuilt: one client in one
 // process. Connecting succeeds at once, rooms we create are listed and joined, and RPCs to others
-// reach no one and are printed. A test alone may play the other player through the seams marked so.
+// reach no one and are printed. A test or the start's rival lines play the other player through the
+// seams marked so.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -197,7 +198,7 @@ public static class PhotonNetwork
 	{
 		if (roomName == null)
 		{
-			roomName = "room-" + nextRoom++ + "-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+			roomName = NewRoomName();
 		}
 		if (!connected || inRoom || rooms.Exists(r => r.name == roomName))
 		{
@@ -302,11 +303,17 @@ public static class PhotonNetwork
 		}
 	}
 
-	// Seam, for a test's own calls only: lists an open room with one player, hosted elsewhere.
+	static string NewRoomName()
+	{
+		return "room-" + nextRoom++ + "-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+	}
+
+	// Seam, for a test or the start's rival lines: lists an open room with one player, hosted
+	// elsewhere; a null name is made as the server makes one.
 	public static void ListRemoteRoom(string name, ExitGames.Client.Photon.Hashtable properties, string hostPlayerName)
 	{
 		Room listed = new Room();
-		listed.name = name;
+		listed.name = name ?? NewRoomName();
 		listed.playerCount = 1;
 		listed.host = new PhotonPlayer(hostPlayerName);
 		if (properties != null)
@@ -319,19 +326,19 @@ public static class PhotonNetwork
 		rooms.Add(listed);
 	}
 
-	// Seam, for a test's own calls only: the other player's car, which is not ours.
+	// Seam, for a test or the start's rival lines: the other player's car, which is not ours.
 	public static GameObject InstantiateRemote(string prefabName, Vector3 position, Quaternion rotation)
 	{
 		return Make(prefabName, position, rotation, false);
 	}
 
-	// Seam, for a test's own calls only: the other player's RPC reaches our [PunRPC] method.
+	// Seam, for a test or the start's rival lines: the other player's RPC reaches our [PunRPC] method.
 	public static void DeliverRPC(PhotonView view, string methodName, params object[] args)
 	{
 		Deliver(view, methodName, args);
 	}
 
-	// Seam, for a test's own calls only: the other player joins the room we host.
+	// Seam, for a test or the start's rival lines: the other player joins the room we host.
 	public static void RemotePlayerJoins(string playerName)
 	{
 		if (room == null || !room.ours)

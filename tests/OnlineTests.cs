@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Text.RegularExpressions;
-using ExitGames.Client.Photon;
 using UnityEngine;
 using Xunit;
 
@@ -36,10 +35,10 @@ namespace Tests
 			GameState.AddXP(xp - GameState.XP);
 		}
 
-		static void List(string host, MultiplayerRaceType type, int wager, string pin = "", float dial = 0f)
+		// The other player lists a race it hosts, in a tier 3 car, stage 1.
+		static void List(string host, MultiplayerRaceType type, int wager, string pin = "none", float dial = 0f)
 		{
-			Hashtable room = new Hashtable { { "racerName", host }, { "password", pin }, { "type", (int)type }, { "wager", wager }, { "powerAdder", "Blown" }, { "tires", "Slicks" }, { "dial", dial }, { "treeType", 0 }, { "lane", 0 }, { "isMember", false }, { "color", "1,0,0" }, { "wheelieBars", false }, { "stage", 2 }, { "tier", 3 }, { "location", 2 } };
-			PhotonNetwork.ListRemoteRoom("room-" + host, room, host);
+			Play("rival host name=" + host + " type=" + type + " wager=" + wager + " pin=" + pin + " dial=" + dial + " car=Exotic_1 tree=FULL lane=0 location=2 member=false");
 		}
 
 		// Runs input lines in this process (several to a string, by line), with the stand-ins' prints.
@@ -48,15 +47,10 @@ namespace Tests
 			return InProcess.Play(string.Join("\n", lines).Split('\n'));
 		}
 
-		// The other side, in their lane (the host's 0 by default): their car, their vehicle, their staging and their finished run.
-		static string RaceAgainst(Timeslip theirs, int lane = 0)
+		// The other side: their car, the tree's delay when they host, their staging and their finished run.
+		static string RaceAgainst(string run)
 		{
-			PhotonView view = MultiplayerManager.Instance.photonView;
-			PhotonNetwork.InstantiateRemote("Exotic_14", Vector3.zero, Quaternion.identity);
-			PhotonNetwork.DeliverRPC(view, "ReceiveVehicle", "Rival|0|1,0,0|True|False|False|False|Slicks|Blown|||Stock");
-			PhotonNetwork.DeliverRPC(view, "ReceiveBaseDelay", 1f);
-			PhotonNetwork.DeliverRPC(view, "ReceiveUpdate", (int)TreeStatus.STAGED, (int)RunStage.STAGED, new Timeslip().Serialize(), lane);
-			PhotonNetwork.DeliverRPC(view, "ReceiveRunComplete", lane, theirs.Serialize());
+			Play("rival car Exotic_14 0", MultiplayerManager.Instance.isHost ? "" : "rival delay 1", "rival stage", "rival run " + run);
 			return InProcess.Drive() + Play("screen");
 		}
 
@@ -65,28 +59,25 @@ namespace Tests
 			return string.Join("\n", pin.Select(c => "tap EnterPINScreen.Entry" + c)) + "\ntap EnterPINScreen.Done";
 		}
 
-		static Timeslip Slip(float reaction, float finish)
-		{
-			Timeslip slip = new Timeslip();
-			slip.reactionTime = reaction;
-			slip.sixtyFootTime = finish / 6f;
-			slip.sixSixtyFootTime = finish * 0.6f;
-			slip.trap660MPH = 45.5f;
-			slip.finishTime = finish;
-			slip.trap1320MPH = 61.25f;
-			return slip;
-		}
-
 		[Fact]
 		public void AHostWhoWinsIsPaidOnceAndHostsNothingMore()
 		{
-			string hosted = Play(Lobby, "tap MultiplayerScreen.HostRace HEADS_UP", "tap HostScreen.NextWager", "tap HostScreen.Host");
-			PhotonNetwork.RemotePlayerJoins("Rival");
-			string raced = RaceAgainst(Slip(0.5f, 30f), 1);
+			string hosted = Play(Lobby, "tap MultiplayerScreen.HostRace HEADS_UP", "tap HostScreen.NextWager", "tap HostScreen.Host", "rival join Rival");
+			string raced = RaceAgainst("0.5 5 18 45.5 30 61.25");
 			Assert.Single(Regex.Matches(hosted + raced, "create room"));
 			Assert.Contains("You won!", raced);
 			Assert.Contains("theirName: Rival", raced);
 			Assert.Equal(5100, GameState.Cash);
+		}
+
+		[Fact]
+		public void InABracketTheRivalWhoBreaksOutOfItsDialLosesToASlowerRun()
+		{
+			Play(Lobby, "tap MultiplayerScreen.HostRace BRACKET", "tap HostScreen.Host", "tap SetDialIn.Entry5", "tap SetDialIn.Done", "wait 0.1", "rival join Rival", "rival dial 12");
+			string end = RaceAgainst("0.3 1.8 7 90 11.5 115");
+			Assert.Contains("dialIn them: 12", end);
+			Assert.Contains("overUnder them: -0.5", end);
+			Assert.Contains("wonLost: You won!", end);
 		}
 
 		[Fact]
@@ -97,7 +88,7 @@ namespace Tests
 			Assert.Contains("[Photon] connect", shown);
 			Assert.Contains("headsupCount: 1 races", shown);
 			Assert.Contains("bracketCount: -- races", shown);
-			Assert.Contains("name: Rival | comboDetails: Tier: 3, Stage: 2 | dial: N/A | wager: $500 | treeType: Full Tree", shown);
+			Assert.Contains("name: Rival | comboDetails: Tier: 3, Stage: 1 | dial: N/A | wager: $500 | treeType: Full Tree", shown);
 		}
 
 		[Fact]
@@ -124,9 +115,9 @@ namespace Tests
 		{
 			List("Rival", MultiplayerRaceType.HEADS_UP, 500);
 			string joined = Play(Lobby, "tap MultiplayerRaceLine.StartRace @Lobby 1", "wait 0.1");
-			Assert.Contains("[Photon] join room room-Rival", joined);
+			Assert.Contains("[Photon] join room room-1-", joined);
 			Assert.Equal(4500, GameState.Cash);
-			string end = RaceAgainst(Slip(0.3f, 40f));
+			string end = RaceAgainst("0.3 6.7 24 45.5 40 61.25");
 			Assert.Contains("messageLabel: Now racing: Rival", end);
 			Assert.Contains("Screens: RaceOver", end);
 			Assert.Contains("wonLost: You won!", end);
@@ -140,7 +131,7 @@ namespace Tests
 		{
 			List("Rival", MultiplayerRaceType.HEADS_UP, 500);
 			Play(Lobby, "tap MultiplayerRaceLine.StartRace @Lobby 1");
-			string end = RaceAgainst(Slip(0.125f, 3.5f));
+			string end = RaceAgainst("0.125 0.583 2.1 45.5 3.5 61.25");
 			Assert.Contains("wonLost: You lost!", end);
 			Assert.Contains("payout: -$500", end);
 			Assert.Equal(4500, GameState.Cash);
@@ -161,7 +152,7 @@ namespace Tests
 			Assert.Contains("messageLabel: Race not found!", wrong);
 			Assert.DoesNotContain("join room", wrong);
 			string right = Play("tap UIController.HideMessage", "tap EnterPINScreen.Clear", Keys("123456"), "wait 0.1", "screen");
-			Assert.Contains("[Photon] join room room-Hidden", right);
+			Assert.Contains("[Photon] join room room-", right);
 			Assert.Contains("Screens: Play", right);
 			Assert.Equal(4750, GameState.Cash);
 		}
@@ -205,17 +196,17 @@ namespace Tests
 		{
 			List("Rival", MultiplayerRaceType.HEADS_UP, 0);
 			List("Hidden", MultiplayerRaceType.HEADS_UP, 0, "123456");
-			List("Brax", MultiplayerRaceType.BRACKET, 250, "", 12.5f);
+			List("Brax", MultiplayerRaceType.BRACKET, 250, "none", 12.5f);
 			string shown = Play(Lobby, "screen", "tap MultiplayerScreen.ShowBracketLobby", "screen");
 			Assert.Contains("headsupCount: 1 races", shown);
 			Assert.Contains("bracketCount: 1 races", shown);
 			Assert.DoesNotContain("name: Hidden", shown);
 			string bracket = shown.Substring(shown.IndexOf("ShowBracketLobby"));
-			Assert.Contains("name: Brax | comboDetails: Tier: 3, Stage: 2 | dial: 12.50 | wager: $250", bracket);
+			Assert.Contains("name: Brax | comboDetails: Tier: 3, Stage: 1 | dial: 12.50 | wager: $250", bracket);
 			Assert.DoesNotContain("name: Rival", bracket);
 			Assert.Contains("name: Rival", shown.Substring(0, shown.IndexOf("ShowBracketLobby")));
 			string after = Play("tap MultiplayerScreen.ShowHeadsupLobby", "tap MultiplayerRaceLine.StartRace @Lobby 1", "tap UIController.ExitGame", Lobby, "screen");
-			Assert.Contains("join room room-Rival", after);
+			Assert.Contains("join room room-1-", after);
 			Assert.Contains("headsupCount: -- races", after);
 			Assert.DoesNotContain("name: Rival", after);
 		}
@@ -233,7 +224,7 @@ namespace Tests
 			}
 			List("Indy", MultiplayerRaceType.INDEX890, 0);
 			string joined = Play(Lobby, "tap MultiplayerScreen.Show890Lobby", "tap MultiplayerRaceLine.StartRace @Lobby 1", "screen");
-			Assert.Contains("join room room-Indy", joined);
+			Assert.Contains("join room room-", joined);
 			Assert.Contains("ReceiveDialIn(8.9)", joined);
 			Assert.DoesNotContain("dialIn: ", joined);
 		}
