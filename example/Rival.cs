@@ -85,7 +85,7 @@ namespace Example
 				{ "tier", car.tier },
 				{ "location", int.Parse(Value(line, "location")) }
 			};
-			PhotonNetwork.ListRemoteRoom(null, room, Value(line, "name"));
+			PhotonNetwork.ListRemoteRoom(room, Value(line, "name"));
 		}
 
 		static Dictionary<string, string> Pairs(string[] words)

@@ -309,11 +309,11 @@ public static class PhotonNetwork
 	}
 
 	// Seam, for a test or the start's rival lines: lists an open room with one player, hosted
-	// elsewhere; a null name is made as the server makes one.
-	public static void ListRemoteRoom(string name, ExitGames.Client.Photon.Hashtable properties, string hostPlayerName)
+	// elsewhere, named as the server names one.
+	public static void ListRemoteRoom(ExitGames.Client.Photon.Hashtable properties, string hostPlayerName)
 	{
 		Room listed = new Room();
-		listed.name = name ?? NewRoomName();
+		listed.name = NewRoomName();
 		listed.playerCount = 1;
 		listed.host = new PhotonPlayer(hostPlayerName);
 		if (properties != null)
