@@ -347,6 +347,13 @@ public class ApplyVehicleStyle : MonoBehaviour
 			SetHoodColor();
 			SetSpoilerColor();
 		}
+		else if(bodyRenderer == null)
+		{
+			// This changes the color on every renderer that uses this Material instance.
+			mainMaterial.color = color;
+			SetHoodColor();
+			SetSpoilerColor();
+		}
 		else
 		{
 			Material[] bodyMaterials = new Material[bodyRenderer.materials.Length];

@@ -456,7 +456,7 @@ public class DisplayResults : MonoBehaviour {
 			} else { //won
 				if (RaceTiming.Instance.disqualified[theirLane])
 					margin.text = "DQ";
-				GameState.AddXP(20);
+				GameState.AddXP(10);
 				finalPayout += 10;
 				xpWin.text = "+10";
 				wonLost.text = "You won!";

@@ -127,6 +127,7 @@ public class MobileCarControllerProxy : Photon.MonoBehaviour {
         RaceTiming.Instance.Reset -= new ResetHandler(HandleReset);
         RaceTiming.Instance.Staged -= new StagedHandler(HandleStaged);
         RaceTiming.Instance.DQ -= new DQHandler(HandleDQ);
+        RaceTiming.Instance.GreenLightExpected -= new GreenLightExpectedHandler(GreenLightExpected);
         destroyed = true;
     }
 
@@ -154,10 +155,16 @@ public class MobileCarControllerProxy : Photon.MonoBehaviour {
         {
             MultiplayerManager.Instance.hadNetworkedCar = false;
         }
+        RaceTiming.Instance.Reset -= new ResetHandler(HandleReset);
         RaceTiming.Instance.Reset += new ResetHandler(HandleReset);
 
-        this.originalFrontGrip = carAxles.frontAxle.forwardGripFactor;
-        this.originalRearGrip = carAxles.rearAxle.forwardGripFactor;
+        // The stock grips are read once, before a burnout or launch has changed them.
+        if (!started)
+        {
+            this.originalFrontGrip = carAxles.frontAxle.forwardGripFactor;
+            this.originalRearGrip = carAxles.rearAxle.forwardGripFactor;
+            started = true;
+        }
 
         // The car starts fully at rest, in gear 2. Gear 2 is the gear used for the burnout and the
         // launch, and ShiftDown never goes below it.
@@ -203,9 +210,12 @@ public class MobileCarControllerProxy : Photon.MonoBehaviour {
         this.fullStageDelay = UnityEngine.Random.Range(fullStageDelayMin, fullStageDelayMax);
         this.burnoutTime = UnityEngine.Random.Range(minBurnoutTime, maxBurnoutTime);
 
+        RaceTiming.Instance.GreenLightExpected -= new GreenLightExpectedHandler(GreenLightExpected);
         RaceTiming.Instance.GreenLightExpected += new GreenLightExpectedHandler(GreenLightExpected);
         UIController.Instance.brakeButton.SetActive(false);
+        RaceTiming.Instance.Staged -= new StagedHandler(HandleStaged);
         RaceTiming.Instance.Staged += new StagedHandler(HandleStaged);
+        RaceTiming.Instance.DQ -= new DQHandler(HandleDQ);
         RaceTiming.Instance.DQ += new DQHandler(HandleDQ);
 
 
@@ -771,11 +781,11 @@ public class MobileCarControllerProxy : Photon.MonoBehaviour {
         this.gripPercentage = Mathf.Abs(1.0f - Mathf.Abs(UIController.Instance.tireTemp.value / 50.0f - 1.0f));
         float newGrip = this.tireGripLow + upperLimit * this.gripPercentage;
         
-        this.carAxles.rearAxle.forwardGripFactor = this.originalRearGrip;
-        this.carAxles.rearAxle.wheels[0].forwardGripFactor = this.originalRearGrip;
-        this.carAxles.rearAxle.wheels[1].forwardGripFactor = this.originalRearGrip;
+        this.carAxles.rearAxle.forwardGripFactor = newGrip;
+        this.carAxles.rearAxle.wheels[0].forwardGripFactor = newGrip;
+        this.carAxles.rearAxle.wheels[1].forwardGripFactor = newGrip;
         
-        Debug.Log("My grip" + this.originalRearGrip);
+        Debug.Log("My grip" + newGrip);
     }
     
     /// <summary>
@@ -861,7 +871,7 @@ public class MobileCarControllerProxy : Photon.MonoBehaviour {
             this.smokeLeft.Stop();
             this.smokeRight.Stop();
         }
-        else if (!this.smokeLeft.isPlaying)
+        else if (state != 0 && !this.smokeLeft.isPlaying)
         {
             this.smokeLeft.Play();
             this.smokeRight.Play();

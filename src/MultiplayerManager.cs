@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Globalization;
 
 public class MultiplayerManager : Photon.MonoBehaviour {
     public MobileCarControllerProxy networkCar;
@@ -151,7 +152,7 @@ public class MultiplayerManager : Photon.MonoBehaviour {
 					{"treeType", (int)currentRace.treeType},
 					{"lane", currentRace.hostLane},
 					{"isMember", GameState.IsMember},
-					{"color", GameState.CurrentVehicle.color.r + "," + GameState.CurrentVehicle.color.g + "," + GameState.CurrentVehicle.color.b},
+					{"color", GameState.CurrentVehicle.color.r.ToString(CultureInfo.InvariantCulture) + "," + GameState.CurrentVehicle.color.g.ToString(CultureInfo.InvariantCulture) + "," + GameState.CurrentVehicle.color.b.ToString(CultureInfo.InvariantCulture)},
 					{"wheelieBars", GameState.CurrentVehicle.hasWheelieBar},
 					{"stage", GameState.CurrentVehicle.Stage},
 					{"tier", GameState.CurrentVehicle.tier},
@@ -204,9 +205,9 @@ public class MultiplayerManager : Photon.MonoBehaviour {
                     string colorString = (string)room.customProperties["color"];
                     if (colorString != null) {
                         string[] values = colorString.Split(new char[]{','});
-                        toAdd.opponentColor = new Color(float.Parse(values[0]), float.Parse(values[1]), float.Parse(values[2]));
+                        toAdd.opponentColor = new Color(float.Parse(values[0], CultureInfo.InvariantCulture), float.Parse(values[1], CultureInfo.InvariantCulture), float.Parse(values[2], CultureInfo.InvariantCulture));
                     }
-                } catch (UnityException e) {
+                } catch (System.Exception e) {
                     Debug.Log("Could not set color: " + e.Message);
                 }
 
@@ -269,7 +270,7 @@ public class MultiplayerManager : Photon.MonoBehaviour {
                     Style stylesToApply = new Style();
                     stylesToApply.HasWheelieBar = bool.Parse(toks[6]);
                     string[] colorValues = toks[2].Split(new char[]{','});
-                    stylesToApply.Color = new Color(float.Parse(colorValues[0]), float.Parse(colorValues[1]), float.Parse(colorValues[2]));
+                    stylesToApply.Color = new Color(float.Parse(colorValues[0], CultureInfo.InvariantCulture), float.Parse(colorValues[1], CultureInfo.InvariantCulture), float.Parse(colorValues[2], CultureInfo.InvariantCulture));
                     if (toks.Length > 11) {
                         stylesToApply.Hood = toks[9];
                         stylesToApply.Wheels = toks[10];
@@ -292,7 +293,7 @@ public class MultiplayerManager : Photon.MonoBehaviour {
             } else {
                 Debug.Log("Network car was null when trying to set style");
             }
-        } catch (UnityException e) {
+        } catch (System.Exception e) {
             Debug.Log("Could not set network style: " + e.Message);
         }
 

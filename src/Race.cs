@@ -377,7 +377,7 @@ public class Race {
 				v.baseStrength = 100;
 				break;	
 		}
-		Debug.Log("Hired Gun Vehicle: "+v.resourceName);
+		Debug.Log("Hired Gun Vehicle: "+(v != null ? v.resourceName : "none"));
 		return v;
 	}
 	

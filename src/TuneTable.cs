@@ -237,9 +237,8 @@ public class TuneTable
 	
 	public static TuneTable GetTune(float power)
 	{
-		// Power below the first row falls back to row 0. Note that LoadDefaults here changes the
-		// shared row itself.
-		TuneTable returnTable = tables[0];
+		// Power below the first row falls back to a copy of row 0 with the defaults loaded.
+		TuneTable returnTable = (TuneTable)tables[0].MemberwiseClone();
 		returnTable.LoadDefaults();
 		
 		foreach (TuneTable table in tables)

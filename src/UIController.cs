@@ -550,7 +550,7 @@ public class UIController : MonoBehaviour
 
         if (engineBlown)
         {
-            if (Mathf.RoundToInt(Time.time / 1000) % 2 == 0)
+            if (Mathf.RoundToInt(Time.time) % 2 == 0)
             {
                 blownEngine.SetActive(true);
             }
@@ -1161,7 +1161,7 @@ public class UIController : MonoBehaviour
         }
         else
         {
-            cash.text = "Cash: " + GameState.Cash.ToString("$0,0");
+            cash.text = "Cash: " + GameState.Cash.ToString("$#,0");
         }
         if (GameState.Gold == 0)
         {
@@ -1169,7 +1169,7 @@ public class UIController : MonoBehaviour
         }
         else
         {
-            gold.text = "Gold: " + GameState.Gold.ToString("0,0");
+            gold.text = "Gold: " + GameState.Gold.ToString("#,0");
         }
         if (GameState.XP == 0)
         {
@@ -1177,7 +1177,7 @@ public class UIController : MonoBehaviour
         }
         else
         {
-            rep.text = "XP: " + GameState.XP.ToString("0,0");
+            rep.text = "XP: " + GameState.XP.ToString("#,0");
         }
     }
 

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Holds one car's catalogue stats plus the player's saved state for it; every constructor loads
@@ -314,18 +315,15 @@ public class Vehicle {
 	}
 
 	/// <summary>
-	/// Acts on GameState.CurrentVehicle, not on this instance; entries whose ID is outside the
-	/// catalogue are skipped.
+	/// Entries whose ID is outside the catalogue are skipped.
 	/// </summary>
 	public void UninstallGroup(ModificationGroup group){
-		if (GameState.CurrentVehicle != null){
-			for (int i = 0; i < GameState.CurrentVehicle.modifications.Length; i++) {
-				if (GameState.CurrentVehicle.modifications[i] < Modification.Modifications.Length)
-				{
-					Modification mod = Modification.Modifications[GameState.CurrentVehicle.modifications[i]];
-					if (mod.group == group) {
-						GameState.CurrentVehicle.RemoveModification(mod.id);
-					}
+		for (int i = 0; i < modifications.Length; i++) {
+			if (modifications[i] < Modification.Modifications.Length)
+			{
+				Modification mod = Modification.Modifications[modifications[i]];
+				if (mod.group == group) {
+					RemoveModification(mod.id);
 				}
 			}
 		}
@@ -505,7 +503,7 @@ public class Vehicle {
 		// serializing.
 		LoadUserData();
 		string vehicleOptions = string.Empty;
-		vehicleOptions = color.r.ToString() + "," + color.g.ToString() + "," + color.b.ToString() ;
+		vehicleOptions = color.r.ToString(CultureInfo.InvariantCulture) + "," + color.g.ToString(CultureInfo.InvariantCulture) + "," + color.b.ToString(CultureInfo.InvariantCulture) ;
 		vehicleOptions += "|";
 		vehicleOptions += hasBlower.ToString();
 		vehicleOptions += "|";
@@ -532,17 +530,16 @@ public class Vehicle {
 	public string SpoilerName { get; set; }
 
 	/// <summary>
-	/// Reads the current vehicle's flags, not this instance's; Turbo outranks Nitrous, which
-	/// outranks Blown.
+	/// Turbo outranks Nitrous, which outranks Blown.
 	/// </summary>
 	public string PowerAdder
 	{
 		get
 		{
 			string powerAdder = "Naturally Aspirated";
-			if (GameState.CurrentVehicle.hasBlower) powerAdder = "Blown";
-			if (GameState.CurrentVehicle.hasNitrous) powerAdder = "Nitrous";
-			if (GameState.CurrentVehicle.hasTurbo) powerAdder = "Turbo";
+			if (hasBlower) powerAdder = "Blown";
+			if (hasNitrous) powerAdder = "Nitrous";
+			if (hasTurbo) powerAdder = "Turbo";
 			return powerAdder;
 		}
 	}
