@@ -123,6 +123,7 @@ namespace Tests
 			string won = InProcess.Drive() + InProcess.Play("tap UIController.HideMessage", "screen");
 			Assert.Contains("wonLost: You won!", won);
 			Assert.Equal(5000 + wager, Cash(won));
+			Assert.Contains("xpTotalLabel: +" + GameState.XP, won);
 
 			InProcess.SetBalances(5000, 0);
 			wager = Wager(InProcess.Play("tap UIController.ShowScreen Race", "tap RaceScreen.ShowScreen QuickRace", "screen"), "Race 1");
@@ -198,6 +199,7 @@ namespace Tests
 			Assert.Equal(20, GameState.EngineState);
 			Assert.Equal(20, GameState.TireState);
 			Assert.Equal(7, GameState.CareerProgress);
+			Assert.Null(global::Race.HiredGunVehicle(1));
 			InProcess.Play("tap UIController.ExitGame");
 		}
 

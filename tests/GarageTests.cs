@@ -266,6 +266,16 @@ namespace Tests
 			Assert.Equal("02Whl Drag FL(Clone)", showroom.Find("wheelFL").GetChild(0).name);
 			Assert.True(showroom.Find("wheelieBars").gameObject.activeSelf);
 			Assert.True(showroom.Find("Car/Hood_Supercharger").gameObject.activeSelf);
+			Vehicle other = Vehicle.Vehicles[1];
+			other.InstallModifications(new int[] { Modification.GetByName("Stage 1 Intake").id, Modification.GetByName("Stage 2 Intake").id });
+			other.LoadUserData();
+			Assert.False(other.HasModificationInstalled("Stage 1 Intake"));
+			Assert.True(other.HasModificationInstalled("Stage 2 Intake"));
+			Assert.Equal("Naturally Aspirated", other.PowerAdder);
+			Assert.Equal("Blown", car.PowerAdder);
+			other.modifications = new int[0];
+			other.modificationStatus = new int[0];
+			other.Save();
 		}
 
 		[Fact]

@@ -89,6 +89,11 @@ namespace Tests
 			Assert.Contains("headsupCount: 1 races", shown);
 			Assert.Contains("bracketCount: -- races", shown);
 			Assert.Contains("name: Rival | comboDetails: Tier: 3, Stage: 1 | dial: N/A | wager: $500 | treeType: Full Tree", shown);
+			List("Short", MultiplayerRaceType.HEADS_UP, 250);
+			PhotonNetwork.GetRoomList()[1].customProperties["color"] = "0.5,0.5";
+			string more = Play(Lobby, "screen");
+			Assert.Contains("headsupCount: 2 races", more);
+			Assert.Contains("name: Short |", more);
 		}
 
 		[Fact]

@@ -117,6 +117,9 @@ namespace Tests
 					spun |= shown.Contains("tractionControl: lit");
 				}
 				Assert.True(lit && spun);
+				// The launch sets the rear grip from the tyre temperature that the burnout left.
+				float launchGrip = drivetrain.GetComponent<Axles>().rearAxle.forwardGripFactor;
+				Assert.InRange(launchGrip, 1.5f, timing.playerCarController.originalRearGrip - 0.01f);
 				string shifted = InProcess.Play("press ShiftUp", "release", "press LaunchControl", "screen", "press ShiftDown", "release", "press LaunchControl", "screen");
 				Assert.Contains("gear: 2", shifted.Split("> screen")[1]);
 				Assert.Contains("gear: 1", shifted.Split("> screen")[2]);
