@@ -397,26 +397,26 @@ public class DisplayResults : MonoBehaviour {
 		} else
 			note.text = RaceNote.RandomTip;
 		
-		int finalPayout = 0;
+		int xpTotal = 0;
 		xpRace.text = "+10";
 		xpWin.text = "+0";
 		xpShift.text = "+0";
 		xpReaction.text = "+0";
 		GameState.AddXP(10); //racing xp +10
-		finalPayout += 10;
+		xpTotal += 10;
 		if (timeslips[RaceTiming.Instance.playerLaneIndex].reactionTime >= 0f) {
 			if (timeslips[RaceTiming.Instance.playerLaneIndex].reactionTime < 0.05f) { //perfecto xp +15
 				xpReaction.text = "+15";
 				UIController.Instance.PopMessage("You got a bonus +15 XP for an awesome reaction time!");
-				finalPayout += 15;
+				xpTotal += 15;
 				GameState.AddXP(15);
 			} else if (timeslips[RaceTiming.Instance.playerLaneIndex].reactionTime < 0.1f) { //xp +10
 				xpReaction.text = "+10";
-				finalPayout += 10;
+				xpTotal += 10;
 				GameState.AddXP(10);
 			} else if (timeslips[RaceTiming.Instance.playerLaneIndex].reactionTime < 0.2f) { //xp +5
 				xpReaction.text = "+5";
-				finalPayout += 5;
+				xpTotal += 5;
 				GameState.AddXP(5);
 			}
 		}
@@ -439,7 +439,7 @@ public class DisplayResults : MonoBehaviour {
 				sponsorBonus.text = "---";
 				if (timeslips[theirLane].finishTime < 3.0f) {
 					GameState.AddXP(10);
-					finalPayout += 10;
+					xpTotal += 10;
 					xpWin.text = "+10";
 					wonLost.text = "You won!";
 					payout.text = GameState.currentRace.calculatedPayout.ToString("$0,0");
@@ -457,7 +457,7 @@ public class DisplayResults : MonoBehaviour {
 				if (RaceTiming.Instance.disqualified[theirLane])
 					margin.text = "DQ";
 				GameState.AddXP(10);
-				finalPayout += 10;
+				xpTotal += 10;
 				xpWin.text = "+10";
 				wonLost.text = "You won!";
 				sponsorBonus.text = "---";
@@ -481,7 +481,7 @@ public class DisplayResults : MonoBehaviour {
 			totalWinnings.text = (100).ToString("$0,0");
 		} else { //in an actual race, check for sponsor payouts...	
 			GameState.AddXP(10);
-			finalPayout += 10;
+			xpTotal += 10;
 			int totalPayout = 0;
 			xpWin.text = "+10";
 			wonLost.text = "You won!";
@@ -524,7 +524,7 @@ public class DisplayResults : MonoBehaviour {
 			totalWinnings.text = totalPayout.ToString("$0,0");
 			GameState.AddCash(totalPayout);
 		}
-		xpTotalLabel.text = "+" + finalPayout.ToString();
+		xpTotalLabel.text = "+" + xpTotal.ToString();
 		if (GameState.currentRace.type == RaceType.TESTNTUNE) {
 			retry.SetActive(true);
 			nextRace.SetActive(false);	

@@ -77,9 +77,9 @@ public class ModificationDisplay : MonoBehaviour, IListItem
 
 	public void SetModification(Modification modification)
 	{
-		bool flag = false;
-		bool flag2 = GameState.CurrentVehicle.HasModification(modification.id);
-		bool flag3 = flag2 && GameState.CurrentVehicle.HasModificationInstalled(modification.id);
+		bool outrankedInGroup = false;
+		bool owned = GameState.CurrentVehicle.HasModification(modification.id);
+		bool installed = owned && GameState.CurrentVehicle.HasModificationInstalled(modification.id);
 		this.name.text = modification.name;
 		// The member discount applies before the gold conversion, and OnBuyNow charges the same
 		// discounted amount.
@@ -88,34 +88,34 @@ public class ModificationDisplay : MonoBehaviour, IListItem
 		this.goldCost.text = Utility.CashCostToGoldCost(cashCost).ToString();
 		this.membersOnly.SetActive(false);
 		this.goldOnly.SetActive(false);
-		Modification modification2 = null;
+		Modification installedInGroup = null;
 		for (int i = 0; i < GameState.CurrentVehicle.modifications.Length; i++)
 		{
 			// Only entries with status 1 in the same non-NONE group count; if several match, the
 			// last one in the array wins.
 			if (GameState.CurrentVehicle.modificationStatus[i] == 1 && Modification.Modifications[GameState.CurrentVehicle.modifications[i]].group == modification.group && modification.group != ModificationGroup.NONE)
 			{
-				modification2 = Modification.Modifications[GameState.CurrentVehicle.modifications[i]];
+				installedInGroup = Modification.Modifications[GameState.CurrentVehicle.modifications[i]];
 			}
 		}
 		// When the group already holds a matching item with a higher id than this one, the card
 		// shows no gain, as it does for an item already installed.
-		if (modification2 != null && modification2.id > modification.id)
+		if (installedInGroup != null && installedInGroup.id > modification.id)
 		{
-			flag = true;
+			outrankedInGroup = true;
 		}
 		this.texture.mainTexture = (Resources.Load(modification.icon) as Texture);
-		float num = GameState.CurrentVehicle.TotalPower;
-		float num2 = GameState.CurrentVehicle.TotalGrip;
-		float num3 = GameState.CurrentVehicle.TotalWeight;
-		float num4 = GameState.CurrentVehicle.TotalStrength;
+		float totalPower = GameState.CurrentVehicle.TotalPower;
+		float totalGrip = GameState.CurrentVehicle.TotalGrip;
+		float totalWeight = GameState.CurrentVehicle.TotalWeight;
+		float totalStrength = GameState.CurrentVehicle.TotalStrength;
 		// Bars map stats onto 0..1: power 400 gives 0.1 and 3010 gives 1.0; grip 2 gives 0.1;
 		// weight 880 gives 0 and 1200 gives 1; strength 50 gives 0.1.
-		this.power.value = 0.1f + (num - 400f) / 2900f;
-		this.grip.value = 0.1f + (num2 - 2f) / 38f;
-		this.weight.value = (num3 - 880f) / 320f;
-		this.strength.value = 0.1f + (num4 - 50f) / 46f;
-		if (flag3 || flag)
+		this.power.value = 0.1f + (totalPower - 400f) / 2900f;
+		this.grip.value = 0.1f + (totalGrip - 2f) / 38f;
+		this.weight.value = (totalWeight - 880f) / 320f;
+		this.strength.value = 0.1f + (totalStrength - 50f) / 46f;
+		if (installed || outrankedInGroup)
 		{
 			this.newPower.value = 0f;
 			this.newGrip.value = 0f;
@@ -130,45 +130,45 @@ public class ModificationDisplay : MonoBehaviour, IListItem
 		}
 		else
 		{
-			if (modification2 != null)
+			if (installedInGroup != null)
 			{
-				Debug.Log("Current grip: " + num2);
+				Debug.Log("Current grip: " + totalGrip);
 				// Buying or installing clears this group first, so the preview starts from totals
 				// that leave out the item it would replace.
-				num = GameState.CurrentVehicle.TotalPowerExcluded(modification2.id);
-				num2 = GameState.CurrentVehicle.TotalGripExcluded(modification2.id);
-				num3 = GameState.CurrentVehicle.TotalWeightExcluded(modification2.id);
-				num4 = GameState.CurrentVehicle.TotalStrengthExcluded(modification2.id);
-				Debug.Log("Current grip: " + num2);
+				totalPower = GameState.CurrentVehicle.TotalPowerExcluded(installedInGroup.id);
+				totalGrip = GameState.CurrentVehicle.TotalGripExcluded(installedInGroup.id);
+				totalWeight = GameState.CurrentVehicle.TotalWeightExcluded(installedInGroup.id);
+				totalStrength = GameState.CurrentVehicle.TotalStrengthExcluded(installedInGroup.id);
+				Debug.Log("Current grip: " + totalGrip);
 			}
-			float num5 = num + num * (modification.power / 100f);
+			float newTotalPower = totalPower + totalPower * (modification.power / 100f);
 			// The stage badge shows only when the projected power reaches a higher stage than the
 			// car has now.
-			if (GameState.CurrentVehicle.Stage < Vehicle.GetStage(num5))
+			if (GameState.CurrentVehicle.Stage < Vehicle.GetStage(newTotalPower))
 			{
-				Debug.Log("Old stage: " + GameState.CurrentVehicle.Stage.ToString() + " New: " + Vehicle.GetStage(num5).ToString());
+				Debug.Log("Old stage: " + GameState.CurrentVehicle.Stage.ToString() + " New: " + Vehicle.GetStage(newTotalPower).ToString());
 				this.stageUpgrade.gameObject.SetActive(true);
 				this.stageUpgradeLevel.gameObject.SetActive(true);
-				this.stageUpgradeLevel.text = Vehicle.GetStage(num5).ToString();
+				this.stageUpgradeLevel.text = Vehicle.GetStage(newTotalPower).ToString();
 			}
 			else
 			{
 				this.stageUpgrade.gameObject.SetActive(false);
 				this.stageUpgradeLevel.gameObject.SetActive(false);
 			}
-			this.newPower.value = 0.1f + (num + num * (modification.power / 100f) - 400f) / 2900f;
-			this.newGrip.value = 0.1f + (num2 + num2 * (modification.grip / 100f) - 2f) / 38f;
+			this.newPower.value = 0.1f + (totalPower + totalPower * (modification.power / 100f) - 400f) / 2900f;
+			this.newGrip.value = 0.1f + (totalGrip + totalGrip * (modification.grip / 100f) - 2f) / 38f;
 			// Weight is the one stat the upgrade lowers, so its percentage is subtracted, e.g.
 			// 1000 at 10% becomes 900.
-			this.newWeight.value = (num3 - num3 * (modification.weight / 100f) - 880f) / 320f;
-			this.newStrength.value = 0.1f + (num4 + num4 * (modification.strength / 100f) - 50f) / 46f;
+			this.newWeight.value = (totalWeight - totalWeight * (modification.weight / 100f) - 880f) / 320f;
+			this.newStrength.value = 0.1f + (totalStrength + totalStrength * (modification.strength / 100f) - 50f) / 46f;
 			this.powerAddition.text = "+" + Mathf.RoundToInt(modification.power).ToString() + "%";
 			this.gripAddition.text = "+" + Mathf.RoundToInt(modification.grip).ToString() + "%";
 			this.weightRemoval.text = "-" + Mathf.RoundToInt(modification.weight).ToString() + "%";
 			this.strengthAddition.text = "+" + Mathf.RoundToInt(modification.strength).ToString() + "%";
 		}
 		// Owned items hide every price element and offer Install, or show the installed label.
-		if (GameState.CurrentVehicle != null && flag2)
+		if (GameState.CurrentVehicle != null && owned)
 		{
 			this.cashCost.gameObject.SetActive(false);
 			this.goldCost.gameObject.SetActive(false);
@@ -177,7 +177,7 @@ public class ModificationDisplay : MonoBehaviour, IListItem
 			this.addGold.SetActive(false);
 			this.membersOnly.SetActive(false);
 			this.goldOnly.SetActive(false);
-			if (flag3)
+			if (installed)
 			{
 				this.buyNowButton.SetActive(false);
 				this.installNowButton.SetActive(false);

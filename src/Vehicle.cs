@@ -446,7 +446,7 @@ public class Vehicle {
     	string modificationRaw = DataStore.GetString(vehicle.resourceName + "Modifications", string.Empty);
 		string colorRaw = DataStore.GetString(vehicle.resourceName + "Color", ".5|.5|.5");
 		// float.Parse throws on a malformed stored value, which would stop loading this car.
-		float DialIn = float.Parse(DataStore.GetString(vehicle.resourceName + "Dial", "0"));
+		float dialIn = float.Parse(DataStore.GetString(vehicle.resourceName + "Dial", "0"));
 		vehicle.HoodName = DataStore.GetString(vehicle.resourceName + "Hood", "Stock");
 		vehicle.SpoilerName = DataStore.GetString(vehicle.resourceName+ "Spoiler", "Stock");
 		vehicle.WheelsetID = DataStore.GetString(vehicle.resourceName + "Wheelset", string.Empty);
@@ -458,7 +458,7 @@ public class Vehicle {
 		vehicle.tune.LoadDefaults(); 
 		// Replaces the tune just reset on the line above with the stored one.
 		vehicle.tune = new TuneTable(DataStore.GetString(vehicle.resourceName + "Tune", string.Empty));
-		vehicle.dialIn = DialIn;
+		vehicle.dialIn = dialIn;
 
 		string[] colorElements = colorRaw.Split('|');
 		// A stored color without exactly three parts leaves the current color unchanged.
