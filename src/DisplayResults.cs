@@ -476,9 +476,9 @@ public class DisplayResults : MonoBehaviour {
 			GameState.AddXP(10);
 			wonLost.text = "Nice run!";
 			sponsorBonus.text = "---";
-			payout.text = (100).ToString("$0,0");
-			GameState.AddCash(100);
-			totalWinnings.text = (100).ToString("$0,0");
+			payout.text = GameState.TUNE_PAYOUT.ToString("$0,0");
+			GameState.AddCash(GameState.TUNE_PAYOUT);
+			totalWinnings.text = GameState.TUNE_PAYOUT.ToString("$0,0");
 		} else { //in an actual race, check for sponsor payouts...	
 			GameState.AddXP(10);
 			xpTotal += 10;

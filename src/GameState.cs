@@ -108,21 +108,21 @@ public class GameState
 
 			if(state == 200f) return 0;
 			
-			if(state > 195) return Mathf.Min(GameState.TUNE_PAYOUT * multiplier, GameState.TUNE_PAYOUT);
+			if(state > 195) return Mathf.Min(100 * multiplier, 100);
 			
 			if(state > 190) return Mathf.Min(120 * multiplier, 120);
 			
-			if(state > 185) return Mathf.Min(150 * multiplier, GameState.COST_EXPRESS_SERVICE);
+			if(state > 185) return Mathf.Min(150 * multiplier, 200);
 			
 			if(state > 180) return Mathf.Min(160 * multiplier, 300);
 			
-			if(state > 175) return Mathf.Min(GameState.COST_EXPRESS_SERVICE * multiplier, GameState.MIN_POWER);
+			if(state > 175) return Mathf.Min(200 * multiplier, 400);
 			
-			if(state > 170) return Mathf.Min(GameState.COST_EXPRESS_SERVICE * multiplier, 600);
+			if(state > 170) return Mathf.Min(200 * multiplier, 600);
 			
-			if(state > 165) return Mathf.Min(GameState.COST_EXPRESS_SERVICE * multiplier, 800);
+			if(state > 165) return Mathf.Min(200 * multiplier, 800);
 			
-			return Mathf.Min(GameState.COST_EXPRESS_SERVICE * multiplier, 1000);
+			return Mathf.Min(200 * multiplier, 1000);
 		}			
 	}
 

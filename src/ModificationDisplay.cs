@@ -111,10 +111,10 @@ public class ModificationDisplay : MonoBehaviour, IListItem
 		float totalStrength = GameState.CurrentVehicle.TotalStrength;
 		// Bars map stats onto 0..1: power 400 gives 0.1 and 3010 gives 1.0; grip 2 gives 0.1;
 		// weight 880 gives 0 and 1200 gives 1; strength 50 gives 0.1.
-		this.power.value = 0.1f + (totalPower - 400f) / 2900f;
-		this.grip.value = 0.1f + (totalGrip - 2f) / 38f;
-		this.weight.value = (totalWeight - 880f) / 320f;
-		this.strength.value = 0.1f + (totalStrength - 50f) / 46f;
+		this.power.value = 0.1f + (totalPower - GameState.MIN_POWER) / (GameState.MAX_POWER - GameState.MIN_POWER);
+		this.grip.value = 0.1f + (totalGrip - GameState.MIN_GRIP) / (GameState.MAX_GRIP - GameState.MIN_GRIP);
+		this.weight.value = (totalWeight - GameState.MIN_WEIGHT) / (GameState.MAX_WEIGHT - GameState.MIN_WEIGHT);
+		this.strength.value = 0.1f + (totalStrength - GameState.MIN_STRENGTH) / (GameState.MAX_STRENGTH - GameState.MIN_STRENGTH);
 		if (installed || outrankedInGroup)
 		{
 			this.newPower.value = 0f;
@@ -156,12 +156,12 @@ public class ModificationDisplay : MonoBehaviour, IListItem
 				this.stageUpgrade.gameObject.SetActive(false);
 				this.stageUpgradeLevel.gameObject.SetActive(false);
 			}
-			this.newPower.value = 0.1f + (totalPower + totalPower * (modification.power / 100f) - 400f) / 2900f;
-			this.newGrip.value = 0.1f + (totalGrip + totalGrip * (modification.grip / 100f) - 2f) / 38f;
+			this.newPower.value = 0.1f + (totalPower + totalPower * (modification.power / 100f) - GameState.MIN_POWER) / (GameState.MAX_POWER - GameState.MIN_POWER);
+			this.newGrip.value = 0.1f + (totalGrip + totalGrip * (modification.grip / 100f) - GameState.MIN_GRIP) / (GameState.MAX_GRIP - GameState.MIN_GRIP);
 			// Weight is the one stat the upgrade lowers, so its percentage is subtracted, e.g.
 			// 1000 at 10% becomes 900.
-			this.newWeight.value = (totalWeight - totalWeight * (modification.weight / 100f) - 880f) / 320f;
-			this.newStrength.value = 0.1f + (totalStrength + totalStrength * (modification.strength / 100f) - 50f) / 46f;
+			this.newWeight.value = (totalWeight - totalWeight * (modification.weight / 100f) - GameState.MIN_WEIGHT) / (GameState.MAX_WEIGHT - GameState.MIN_WEIGHT);
+			this.newStrength.value = 0.1f + (totalStrength + totalStrength * (modification.strength / 100f) - GameState.MIN_STRENGTH) / (GameState.MAX_STRENGTH - GameState.MIN_STRENGTH);
 			this.powerAddition.text = "+" + Mathf.RoundToInt(modification.power).ToString() + "%";
 			this.gripAddition.text = "+" + Mathf.RoundToInt(modification.grip).ToString() + "%";
 			this.weightRemoval.text = "-" + Mathf.RoundToInt(modification.weight).ToString() + "%";

@@ -835,11 +835,11 @@ public class UIController : MonoBehaviour
         Vehicle vehicle = Vehicle.Vehicles[vehicleIndex];
 
         Vehicle.LoadUserData(vehicle);
-        vehiclePower.value = ((vehicle.TotalPower-400)/2900);
-        vehiclePotentialPower.value = ((vehicle.PotentialPower - 400) / 2900);
-        vehicleGrip.value = ((vehicle.TotalGrip - 2) / 38);
-        vehicleWeight.value = ((vehicle.TotalWeight - 880) / (1200 - 880));
-        vehicleStrength.value = ((vehicle.TotalStrength - 50) / (96 - 50));
+        vehiclePower.value = ((vehicle.TotalPower - GameState.MIN_POWER) / (GameState.MAX_POWER - GameState.MIN_POWER));
+        vehiclePotentialPower.value = ((vehicle.PotentialPower - GameState.MIN_POWER) / (GameState.MAX_POWER - GameState.MIN_POWER));
+        vehicleGrip.value = ((vehicle.TotalGrip - GameState.MIN_GRIP) / (GameState.MAX_GRIP - GameState.MIN_GRIP));
+        vehicleWeight.value = ((vehicle.TotalWeight - GameState.MIN_WEIGHT) / (GameState.MAX_WEIGHT - GameState.MIN_WEIGHT));
+        vehicleStrength.value = ((vehicle.TotalStrength - GameState.MIN_STRENGTH) / (GameState.MAX_STRENGTH - GameState.MIN_STRENGTH));
 
         tierLabel.text = "Tier: " + vehicle.tier.ToString();
         stageLabel.text = "Stage: " + vehicle.Stage.ToString();

@@ -210,7 +210,7 @@ public class Vehicle {
 			}
 			// Cap at 96; MaxRevs reaches 9000 at strength 100, so the cap limits it to 7500 + 1500
 			// * 46 / 50 = 8880.
-			return Mathf.Min(96f, strength);
+			return Mathf.Min(GameState.MAX_STRENGTH, strength);
 		}
 	}
 	public float TotalWeightExcluded(int modificationID){
@@ -238,7 +238,7 @@ public class Vehicle {
 				weight -= weight * (Modification.Modifications[modifications[i]].weight / 100f);		
 			}
 			// Floor of 880, so reductions past that point have no effect.
-			return Mathf.Max(weight, 880);
+			return Mathf.Max(weight, GameState.MIN_WEIGHT);
 		}
 	}
 
@@ -254,7 +254,7 @@ public class Vehicle {
 				}
 			}
 			// Excluded grip is clamped at both ends, while TotalGrip only caps at 40.
-			return Mathf.Clamp(grip, 0f, 40f);
+			return Mathf.Clamp(grip, 0f, GameState.MAX_GRIP);
 		}
 	}
 	public float TotalGrip {
@@ -266,7 +266,7 @@ public class Vehicle {
 					grip += grip * (Modification.Modifications[modifications[i]].grip / 100f);		
 				}
 			}
-			return Mathf.Min(grip, 40f);
+			return Mathf.Min(grip, GameState.MAX_GRIP);
 		}
 	}
 	/// <summary>
