@@ -513,7 +513,7 @@ public class DisplayResults : MonoBehaviour {
 			if (DataStore.GetInt("Sponsor_YellowBullet.com") > 0 || DataStore.GetInt("Sponsor_BangShift.com") > 0 || DataStore.GetInt("Sponsor_RaceIQ.com") > 0) {
 				int sponsorMoney = DataStore.GetInt("Sponsor_YellowBullet.com") + DataStore.GetInt("Sponsor_BangShift.com") + DataStore.GetInt("Sponsor_RaceIQ.com");
 				if (GameState.IsMember)
-					sponsorMoney = Mathf.RoundToInt((float)sponsorMoney * 1.1f);
+					sponsorMoney = Mathf.RoundToInt(sponsorMoney * 1.1f);
 				totalPayout += sponsorMoney;
 				sponsorBonus.text = sponsorMoney.ToString("$0");
 			}

@@ -50,7 +50,7 @@ public class MultiplayerManager : Photon.MonoBehaviour {
         UIController.Instance.enterDialIn.SetActive(false);
         currentRoom = PhotonNetwork.room.name;
         int hostLane = (int)PhotonNetwork.room.customProperties["lane"];
-        Debug.Log("Name: " + (string)PhotonNetwork.room.customProperties["racerName"]);
+        Debug.Log("Name: " + PhotonNetwork.room.customProperties["racerName"]);
         Debug.Log("Host lane: " + hostLane);
         if (isHost) {
             UIController.Instance.ShowWaiting();

@@ -21,7 +21,6 @@ public class RaceGroupListHandler : MonoBehaviour
 	
 	public void Populate ()
 	{
-		// The cast works because C# array covariance lets RaceGroup[] be used as object[].
-		list.Instantiate(panelPrefab, (object[])RaceGroup.Groups);
+		list.Instantiate(panelPrefab, RaceGroup.Groups);
 	}
 }

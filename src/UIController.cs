@@ -857,9 +857,9 @@ public class UIController : MonoBehaviour
                 vehicleActive.SetActive(false);
                 purchaseVehicle.SetActive(true);
                 activateVehicle.SetActive(false);
-                int discount = Mathf.RoundToInt((float)Utility.MemberDiscount(vehicle.cost));
-                vehicleCostCash.text = discount.ToString("$0,0");
-                vehicleCostGold.text = Utility.CashCostToGoldCost(discount).ToString();
+                int discountedCost = Utility.MemberDiscount(vehicle.cost);
+                vehicleCostCash.text = discountedCost.ToString("$0,0");
+                vehicleCostGold.text = Utility.CashCostToGoldCost(discountedCost).ToString();
             }
         }
         else
