@@ -246,11 +246,7 @@ public class RaceTiming : MonoBehaviour
 		raceOver = true;
 		float[] finishAt = new float[2];
 		for (int lane = 0; lane < 2; lane++)
-		{
-			if (cars[lane] != null)
-				timeslips[lane].reactionTime = leftTime[lane] - greenTime[lane];
 			finishAt[lane] = greenTime[lane] + timeslips[lane].reactionTime + timeslips[lane].finishTime;
-		}
 		if (!InUse(0) || !InUse(1))
 		{
 			int lane = InUse(0) ? 0 : 1;
